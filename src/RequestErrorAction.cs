@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Response to a failed request.
+/// </summary>
+public enum RequestErrorAction {
+    Retry,
+    Reload,
+    Fail,
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Which screen side accepts input during a tutorial.
+/// </summary>
+public enum TutorialAllowedInputs {
+    all,
+    left,
+    right,
+    none,
+}

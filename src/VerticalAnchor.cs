@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum VerticalAnchor {
+    top,
+    middle,
+    bottom,
+}
