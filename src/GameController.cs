@@ -148,7 +148,7 @@ public class GameController : StateControlledMonoBehavior<GameState, GameControl
 		cameraEffectsController.DefaultWidth = CameraConstants.baseWidth;
 		gameDifficultyDefinition = Session.GameDifficultyDefinition;
 		obstacleMovementController = base.gameObject.AddComponent<ObstacleMovementController>();
-		MonoBehaviorSingleton<GameObjectPool>.Instance.Retrieve(User.Instance.CurrentHeroDefinition.prefabName, User.Instance.CurrentHeroDefinition.name, User.Instance.CurrentHeroDefinition.PlayerGameObjectPoolName);
+		playerController = MonoBehaviorSingleton<GameObjectPool>.Instance.Retrieve(User.Instance.CurrentHeroDefinition.prefabName, User.Instance.CurrentHeroDefinition.name, User.Instance.CurrentHeroDefinition.PlayerGameObjectPoolName).GetComponent<PlayerController>();
 		// Pause is offered only once the pause-unlock level is completed, or when replaying a
 		// level already completed.
 		bool active = User.Instance.LevelProgress(PlayerConstants.pauseUnlockLevel).Completed || Session.LevelDefinition.LevelProgress.Completed;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 /// <summary>
 /// State entered when a level ends, by win or loss. It may play a post-level story board, then

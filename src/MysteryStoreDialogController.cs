@@ -173,6 +173,16 @@ public class MysteryStoreDialogController : StoreDialogController, IScrollDelega
        	LoadingDialogController.UnregisterLoadingReason(requestCommand);
     }
 
+    public virtual void OnRestockingComplete(RequestCommand requestCommand)
+    {
+       	OnRestockingComplete(requestCommand, null);
+    }
+
+    public virtual void OnBuyingComplete(RequestCommand requestCommand)
+    {
+    	OnBuyingComplete(requestCommand, null);
+    }
+
     public virtual void OnBuyingComplete(RequestCommand requestCommand = null, RequestResponse response = null)
     {
 		// Both events route here, so the reveal sound also plays when the connection fails.

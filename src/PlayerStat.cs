@@ -22,5 +22,6 @@ public enum PlayerStat {
     DeflectProjectileChance,
     ReactionTime,
     DeflectedProjectileSpeedMultiplier,
+    AttackSize,
     LastElement,
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class WorldMapController : MonoBehaviour {
     public CameraMapController cameraMapController;
-    public static UnlockListener UnlockListener { get; set; }
+    public static UnlockListener UnlockListener { get; set; } = new UnlockListener();
     
     private Dictionary<RegionDefinition, RegionNodeController> regionNodeControllers = new Dictionary<RegionDefinition,RegionNodeController>();
     private bool _cameraMapEnabled;

@@ -1,0 +1,210 @@
+// Stand-in for the Unibill billing service (Unibiller and its products, events and Apple extensions). It answers unpaid:
+// a purchase fails unless a test's own call has set Unibiller.StandInPays.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+/// <summary>How a product is bought.</summary>
+public enum PurchaseType
+{
+	Consumable,
+	NonConsumable,
+	Subscription,
+}
+
+namespace Unibill
+{
+	public class ProductDefinition
+	{
+		public string Id { get; private set; }
+		public PurchaseType Type { get; private set; }
+
+		public ProductDefinition(string id, PurchaseType type)
+		{
+			Id = id;
+			Type = type;
+		}
+	}
+
+	public enum UnibillState
+	{
+		SUCCESS,
+		SUCCESS_WITH_ERRORS,
+		CRITICAL_ERROR,
+	}
+
+	public enum PurchaseFailureReason
+	{
+		UserCancelled,
+		PaymentDeclined,
+	}
+
+	public class PurchasableItem
+	{
+		public string Id { get; internal set; }
+		public bool AvailableToPurchase { get; internal set; }
+		public string localizedTitle { get; internal set; }
+		public string localizedDescription { get; internal set; }
+		public string localizedPriceString { get; internal set; }
+		public decimal priceInLocalCurrency { get; internal set; }
+		public string isoCurrencySymbol { get; internal set; }
+	}
+
+	public class PurchaseEvent
+	{
+		public PurchasableItem PurchasedItem { get; internal set; }
+		public string TransactionId { get; internal set; }
+		public string Receipt { get; internal set; }
+	}
+
+	public class PurchaseFailedEvent
+	{
+		public PurchasableItem PurchasedItem { get; internal set; }
+		public PurchaseFailureReason Reason { get; internal set; }
+	}
+
+	public interface IAppleExtensions
+	{
+		event Action<string> onAppReceiptRefreshed;
+		event Action onAppReceiptRefreshFailed;
+		void refreshAppReceipt();
+	}
+
+	public static class Unibiller
+	{
+		/// <summary>Set only by a test's own call: purchases then complete instead of failing.</summary>
+		public static bool StandInPays = false;
+
+		/// <summary>The transactions finished with the service (finishPurchase), in order.</summary>
+		public static readonly List<string> FinishedTransactions = new List<string>();
+
+		public static event Action<UnibillState> onBillerReady;
+		public static event Action<bool> onTransactionsRestored;
+		public static event Action<PurchaseFailedEvent> onPurchaseFailed;
+		public static event Action<PurchaseEvent> onPurchaseCompleteEvent;
+		public static event Action<PurchasableItem> onPurchaseDeferred;
+
+		static PurchasableItem[] items = new PurchasableItem[0];
+		static readonly List<string> receipts = new List<string>();
+		static readonly AppleExtensions appleExtensions = new AppleExtensions();
+
+		public static PurchasableItem[] AllPurchasableItems
+		{
+			get { return items; }
+		}
+
+		/// <summary>
+		/// Takes the products given, with their localized title, description and price from the inventory
+		/// resource "unibillInventory.json" ({"purchasableItems":{"id":{"localizedTitle":..,
+		/// "localizedDescription":..,"localizedPriceString":..,"priceInLocalCurrency":..,"isoCurrencySymbol":..}}}),
+		/// and reports the biller ready.
+		/// </summary>
+		public static void Initialise(List<ProductDefinition> products)
+		{
+			JsonElement inventory = default(JsonElement);
+			UnityEngine.TextAsset inventoryAsset = UnityEngine.Resources.Load("unibillInventory.json") as UnityEngine.TextAsset;
+			if (inventoryAsset != null)
+			{
+				JsonDocument.Parse(inventoryAsset.text).RootElement.TryGetProperty("purchasableItems", out inventory);
+			}
+
+			List<PurchasableItem> list = new List<PurchasableItem>();
+			foreach (ProductDefinition product in products)
+			{
+				PurchasableItem item = new PurchasableItem { Id = product.Id, AvailableToPurchase = true, localizedTitle = product.Id, localizedDescription = string.Empty, localizedPriceString = string.Empty, isoCurrencySymbol = string.Empty };
+				JsonElement entry;
+				if (inventory.ValueKind == JsonValueKind.Object && inventory.TryGetProperty(product.Id, out entry))
+				{
+					JsonElement value;
+					if (entry.TryGetProperty("localizedTitle", out value)) item.localizedTitle = value.GetString();
+					if (entry.TryGetProperty("localizedDescription", out value)) item.localizedDescription = value.GetString();
+					if (entry.TryGetProperty("localizedPriceString", out value)) item.localizedPriceString = value.GetString();
+					if (entry.TryGetProperty("priceInLocalCurrency", out value)) item.priceInLocalCurrency = value.GetDecimal();
+					if (entry.TryGetProperty("isoCurrencySymbol", out value)) item.isoCurrencySymbol = value.GetString();
+				}
+				list.Add(item);
+			}
+			items = list.ToArray();
+
+			if (onBillerReady != null)
+			{
+				onBillerReady(UnibillState.SUCCESS);
+			}
+		}
+
+		/// <summary>Unpaid: the failure event. Only with StandInPays the purchase completes, with a new transaction and receipt.</summary>
+		public static void initiatePurchase(string productId, string developerPayload = "")
+		{
+			PurchasableItem item = Array.Find(items, candidate => candidate.Id == productId);
+			if (item == null)
+			{
+				item = new PurchasableItem { Id = productId, localizedTitle = productId };
+			}
+
+			if (!StandInPays)
+			{
+				if (onPurchaseFailed != null)
+				{
+					onPurchaseFailed(new PurchaseFailedEvent { PurchasedItem = item, Reason = PurchaseFailureReason.PaymentDeclined });
+				}
+				return;
+			}
+
+			string transactionId = Guid.NewGuid().ToString("N");
+			string receipt = JsonSerializer.Serialize(new Dictionary<string, string> { { "productId", productId }, { "transactionId", transactionId }, { "developerPayload", developerPayload } });
+			receipts.Add(receipt);
+			if (onPurchaseCompleteEvent != null)
+			{
+				onPurchaseCompleteEvent(new PurchaseEvent { PurchasedItem = item, TransactionId = transactionId, Receipt = receipt });
+			}
+		}
+
+		public static void finishPurchase(string productId, string transactionId)
+		{
+			FinishedTransactions.Add(transactionId);
+		}
+
+		/// <summary>Nothing is restored from the stand-in beyond what this run bought; the restore reports done.</summary>
+		public static void restoreTransactions()
+		{
+			if (onTransactionsRestored != null)
+			{
+				onTransactionsRestored(true);
+			}
+		}
+
+		/// <summary>Forgets the purchases recorded in this run.</summary>
+		public static void clearTransactions()
+		{
+			receipts.Clear();
+			FinishedTransactions.Clear();
+		}
+
+		public static IAppleExtensions getAppleExtensions()
+		{
+			return appleExtensions;
+		}
+
+		/// <summary>The app receipt holds this run's paid purchases; with none, the refresh fails.</summary>
+		class AppleExtensions : IAppleExtensions
+		{
+			public event Action<string> onAppReceiptRefreshed;
+			public event Action onAppReceiptRefreshFailed;
+
+			public void refreshAppReceipt()
+			{
+				if (receipts.Count > 0)
+				{
+					if (onAppReceiptRefreshed != null)
+					{
+						onAppReceiptRefreshed("[" + string.Join(",", receipts) + "]");
+					}
+				}
+				else if (onAppReceiptRefreshFailed != null)
+				{
+					onAppReceiptRefreshFailed();
+				}
+			}
+		}
+	}
+}
