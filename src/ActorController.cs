@@ -132,13 +132,13 @@ public abstract class ActorController : MonoBehaviour, PrioritizedResettable
 	}
 
 	/// <summary>
-	/// Moves this actor back against its facing until its front edge no longer passes the target's
-	/// near edge.
+	/// Moves this actor back against its facing until its front edge no longer passes the near edge
+	/// of the target ahead of it. A target behind it is left alone.
 	/// </summary>
 	public void ClampToTargetIfOverlapping(ActorController target)
 	{
 		float overlap = (EdgeInDirection(Direction) - target.EdgeInDirection(-Direction)) * Direction;
-		if (overlap > 0f)
+		if (overlap > 0f && (target.CachedPosition.x - CachedPosition.x) * Direction >= 0f)
 			CachedPosition -= Vector3.right * Direction * overlap;
 	}
 

@@ -217,11 +217,11 @@ public class EnemyController : ActorController
 	}
 
 	/// <summary>
-	/// A live enemy ahead of the hero stops his walk.
+	/// A live enemy ahead of the hero stops his walk once it is within his reach.
 	/// </summary>
 	public override bool BlocksPlayerAutoMove()
 	{
-		return Alive && Direction < 0;
+		return Alive && Direction < 0 && GameController.playerController.InTargetingRange(this);
 	}
 
 	private bool SidePaused

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows a hero's model, taken from the hero's own preview pool, with its actor logic switched off
-/// so that it only animates; previewCamera looks at it.
+/// Shows a copy of a hero's prefab with its actor logic switched off, so that it only animates;
+/// previewCamera looks at it.
 /// </summary>
 public class PlayerPreviewController : MonoBehaviour
 {
@@ -14,11 +14,11 @@ public class PlayerPreviewController : MonoBehaviour
 	{
 		if (playerPreview != null)
 		{
-			MonoBehaviorSingleton<GameObjectPool>.Instance.Store(playerPreview);
+			Destroy(playerPreview);
 		}
-		playerPreview = MonoBehaviorSingleton<GameObjectPool>.Instance.Retrieve(heroDefinition.prefabName, heroDefinition.name, heroDefinition.PreviewGameObjectPoolName);
-		playerPreview.transform.SetParent(transform, false);
+		playerPreview = (GameObject)Instantiate(MonoBehaviorSingleton<GameObjectPool>.Instance.LoadPrefab(heroDefinition.prefabName));
 		playerPreview.GetComponent<ActorController>().enabled = false;
+		playerPreview.transform.SetParent(transform, false);
 		playerPreview.GetComponent<PlayerAnimatorInterface>().IsRelaxed = relaxed;
 	}
 }
