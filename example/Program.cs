@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -54,16 +55,21 @@ public static class Program
 	}
 
 	/// <summary>
-	/// Presses the Button, or clicks the Clickable, on the active GameObject of that name.
+	/// Presses the Button, or clicks the Clickable, on the active GameObject of that name (the Nth
+	/// of them when a number follows the name).
 	/// </summary>
-	static void Click( string name )
+	static void Click( string argument )
 	{
-		GameObject target = EngineHost.Find( name );
-		if ( target == null )
+		string[] parts = argument.Split( ' ' );
+		string name = parts[0];
+		int index = parts.Length > 1 ? int.Parse( parts[1] ) - 1 : 0;
+		List<GameObject> found = EngineHost.FindAll( name );
+		if ( index >= found.Count )
 		{
-			Console.WriteLine( "No active object named " + name );
+			Console.WriteLine( "No active object named " + argument );
 			return;
 		}
+		GameObject target = found[index];
 		Button button = target.GetComponent<Button>();
 		if ( button != null )
 		{

@@ -12,7 +12,7 @@ public class QuestCellController : MonoBehaviour
 	public TextMeshProUGUI progressText;
 	public GameObject newObject;
 	public Button collectButton;
-	[System.NonSerialized]
+	[HideInInspector]
 	public QuestDialogController questDialogController;
 
 	private QuestProgress questProgress;

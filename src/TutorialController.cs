@@ -196,10 +196,17 @@ public class TutorialController : MonoBehaviorSingleton<TutorialController>
 	/// </summary>
 	private bool ChainAvailable(TutorialDefinition tutorialDefinition)
 	{
-		bool completed = User.Instance.tutorialsCompleted.Contains(tutorialDefinition.chainName)
-			|| GameController.gameController.battleReportBuilder.completedTutorialChains.Contains(tutorialDefinition.chainName);
+		bool completed = ChainSaved(tutorialDefinition.chainName) || GameController.gameController.battleReportBuilder.completedTutorialChains.Contains(tutorialDefinition.chainName);
 		return (tutorialDefinition.repeatable || !completed)
-			&& (string.IsNullOrEmpty(tutorialDefinition.parentChainName) || User.Instance.tutorialsCompleted.Contains(tutorialDefinition.parentChainName));
+			&& (string.IsNullOrEmpty(tutorialDefinition.parentChainName) || ChainSaved(tutorialDefinition.parentChainName));
+	}
+
+	/// <summary>
+	/// The user's completed chains may be missing until a first chain is saved.
+	/// </summary>
+	private bool ChainSaved(string chainName)
+	{
+		return User.Instance.tutorialsCompleted != null && User.Instance.tutorialsCompleted.Contains(chainName);
 	}
 
 	/// <summary>

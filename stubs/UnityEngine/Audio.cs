@@ -1,4 +1,4 @@
-// Stand-in for the engine's audio: AudioClip (blank placeholders have no samples, so length 0), AudioSource (records what plays; isPlaying until Stop or until the clip's length has passed), AudioListener.
+// Stand-in for the engine's audio: AudioClip (blank placeholders have no samples, so length 0) and AudioSource (isPlaying from Play until Stop, or until the clip's length has passed unless it loops). Nothing is heard.
 using System;
 
 namespace UnityEngine
@@ -10,7 +10,6 @@ namespace UnityEngine
 		public int channels { get; private set; } = 1;
 		public int frequency { get; private set; } = 44100;
 		public float length { get { return frequency <= 0 ? 0f : samples / (float)frequency; } }
-		public bool loadInBackground { get { return false; } }
 
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
@@ -33,47 +32,16 @@ namespace UnityEngine
 	public sealed class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
-		public float panStereo;
-		public float spatialBlend;
-		public int priority = 128;
-		bool playing, paused;
-		double startedAt;
-		/// <summary>The last clip given to PlayOneShot (the host/tests can read what was played).</summary>
-		public AudioClip lastOneShot { get; private set; }
+		bool playing;
+		float startedAt;
 
-		public bool isPlaying
-		{
-			get
-			{
-				if (!playing || paused) return false;
-				if (loop) return true;
-				return clip != null && Time.unscaledTime - startedAt < clip.length;
-			}
-		}
-		public float time { get { return playing ? (float)(Time.unscaledTime - startedAt) : 0f; } set { startedAt = Time.unscaledTime - value; } }
-
-		public void Play() { playing = true; paused = false; startedAt = Time.unscaledTime; }
-		public void Play(ulong delay) { Play(); }
-		public void PlayDelayed(float delay) { Play(); }
-		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
-		public void Stop() { playing = false; paused = false; }
-		public void Pause() { paused = true; }
-		public void UnPause() { paused = false; }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
+		public bool isPlaying { get { return playing && (loop || (clip != null && Time.unscaledTime - startedAt < clip.length)); } }
+		public void Play() { playing = true; startedAt = Time.unscaledTime; }
+		public void Stop() { playing = false; }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
 		internal override void EngineOnEnable() { if (playOnAwake && clip != null && !playing) Play(); }
-	}
-
-	public sealed class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
 		static readonly Assembly engineAssembly = typeof(Object).Assembly;
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-		internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (Object.IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -29,22 +29,11 @@ namespace UnityEngine
 				if (pair.Key is Component c && !(c is Transform))
 					CopyFields(c, (Component)pair.Value, map);
 
-			int scene = parent != null ? parent.gameObject.scene : GameObject.LoadedScene;
-			if (scene == GameObject.TemplateScene) scene = GameObject.LoadedScene;
-			clone.SetScene(scene);
-			if (parent != null)
-			{
-				clone.transform.parentTransform = parent;
-				parent.children.Add(clone.transform);
-				if (!position.HasValue && worldSpace)
-				{
-					clone.transform.position = sourceGo.transform.position;
-					clone.transform.rotation = sourceGo.transform.rotation;
-				}
-			}
+			clone.SetScene(GameObject.LoadedScene);
 			if (position.HasValue) clone.transform.position = position.Value;
 			if (rotation.HasValue) clone.transform.rotation = rotation.Value;
 
+			// Awake and OnEnable, once every copy exists.
 			foreach (Transform t in clone.transform.SelfAndDescendants().ToList())
 				if (t.gameObject.activeInHierarchy)
 					EngineHost.ActivateObject(t.gameObject);
@@ -88,7 +77,7 @@ namespace UnityEngine
 			return copy;
 		}
 
-		/// <summary>Fields the engine would copy: for game types, serialized ones (public or [SerializeField], not static/readonly/[NonSerialized]); for engine types, their state fields.</summary>
+		/// <summary>Fields the engine would copy: for game types, serialized ones (public, not static/readonly/[NonSerialized]); for engine types, their state fields.</summary>
 		static FieldInfo[] FieldsOf(Type type)
 		{
 			if (fieldCache.TryGetValue(type, out FieldInfo[] fields)) return fields;
@@ -100,11 +89,12 @@ namespace UnityEngine
 					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (t.Assembly == engineAssembly)
 					{
-						if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+						if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+						if (typeof(UnityEvent).IsAssignableFrom(f.FieldType)) { list.Add(f); continue; }
 						if (!f.FieldType.IsValueType && f.FieldType != typeof(string) && !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
 						list.Add(f);
 					}
-					else if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType))
+					else if (f.IsPublic && Serializable(f.FieldType))
 						list.Add(f);
 				}
 			}
@@ -121,8 +111,8 @@ namespace UnityEngine
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			if (t.IsArray || typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t == typeof(object) || t == typeof(decimal)) return false;
-			if (t.IsGenericType) return typeof(UnityEventBase).IsAssignableFrom(t);
-			if (t.Assembly == engineAssembly) return t.IsValueType || typeof(UnityEventBase).IsAssignableFrom(t);
+			if (t.IsGenericType) return false;
+			if (t.Assembly == engineAssembly) return t.IsValueType || typeof(UnityEvent).IsAssignableFrom(t);
 			return t.IsDefined(typeof(SerializableAttribute), false) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
 		}
 
@@ -131,9 +121,9 @@ namespace UnityEngine
 			foreach (FieldInfo f in FieldsOf(source.GetType()))
 			{
 				object value = f.GetValue(source);
-				if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType))
+				if (typeof(UnityEvent).IsAssignableFrom(f.FieldType))
 				{
-					if (f.GetValue(target) == null) f.SetValue(target, Activator.CreateInstance(f.FieldType, true));
+					f.SetValue(target, CopyEvent((UnityEvent)value, f.FieldType, map));
 					continue;
 				}
 				f.SetValue(target, Copy(value, f.FieldType, map, 0, f.DeclaringType.Assembly == engineAssembly));
@@ -168,7 +158,7 @@ namespace UnityEngine
 					foreach (object item in src) dst.Add(Copy(item, e, map, depth + 1));
 				return dst;
 			}
-			if (typeof(UnityEventBase).IsAssignableFrom(type)) return Activator.CreateInstance(type, true);
+			if (typeof(UnityEvent).IsAssignableFrom(type)) return CopyEvent((UnityEvent)value, type, map);
 			Type actual = value?.GetType() ?? type;
 			if (actual.IsAbstract) return null;
 			object copy = NewPlain(actual);
@@ -182,6 +172,16 @@ namespace UnityEngine
 			{
 				FillNulls(copy, depth + 1);
 			}
+			return copy;
+		}
+
+		/// <summary>A new event with no listeners, keeping the persistent calls with their targets remapped into the copy.</summary>
+		static UnityEvent CopyEvent(UnityEvent source, Type type, Dictionary<object, object> map)
+		{
+			UnityEvent copy = (UnityEvent)Activator.CreateInstance(type, true);
+			if (source != null)
+				foreach (KeyValuePair<Object, string> call in source.persistentCalls)
+					copy.persistentCalls.Add(new KeyValuePair<Object, string>(map.TryGetValue(call.Key, out object mapped) ? (Object)mapped : call.Key, call.Value));
 			return copy;
 		}
 

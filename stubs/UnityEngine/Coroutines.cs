@@ -1,4 +1,4 @@
-// Stand-in for the engine's coroutines and yield instructions (WaitForSeconds, WaitForEndOfFrame, AsyncOperation, ...), and MonoBehaviour.Invoke.
+// Stand-in for the engine's coroutines and yield instructions (WaitForSeconds, WaitForEndOfFrame, AsyncOperation, WWW, nested IEnumerators, Coroutine).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +13,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -22,38 +21,15 @@ namespace UnityEngine
 		public bool MoveNext() { return keepWaiting; }
 		public virtual void Reset() { }
 	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting { get { return predicate(); } }
-	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float until;
-		public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-	}
-
 	/// <summary>A scene load in progress (see Application.LoadLevelAsync).</summary>
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
-		public event Action<AsyncOperation> completed;
 		internal void Complete()
 		{
 			progress = 1f;
 			isDone = true;
-			completed?.Invoke(this);
 		}
 	}
 
@@ -70,7 +46,7 @@ namespace UnityEngine
 		internal readonly List<Coroutine> waiters = new List<Coroutine>();
 	}
 
-	internal enum CoroutinePhase { Update, FixedUpdate, EndOfFrame }
+	internal enum CoroutinePhase { Update, EndOfFrame }
 
 	/// <summary>Runs every coroutine; the first step runs inside StartCoroutine, the rest in the frame phases.</summary>
 	internal static class CoroutineRunner
@@ -160,12 +136,8 @@ namespace UnityEngine
 		static bool Ready(Coroutine c, CoroutinePhase phase)
 		{
 			object w = c.wait;
-			switch (phase)
-			{
-				case CoroutinePhase.EndOfFrame: return w is WaitForEndOfFrame;
-				case CoroutinePhase.FixedUpdate: return w is WaitForFixedUpdate;
-			}
-			if (w is WaitForEndOfFrame || w is WaitForFixedUpdate || w is Coroutine) return false;
+			if (phase == CoroutinePhase.EndOfFrame) return w is WaitForEndOfFrame;
+			if (w is WaitForEndOfFrame || w is Coroutine) return false;
 			if (Time.frameCount <= c.waitFrame) return false;
 			if (w is WaitForSeconds) return Time.timeAsDouble >= c.waitUntil - 1e-6;
 			if (w is AsyncOperation op) return op.isDone;
@@ -182,32 +154,5 @@ namespace UnityEngine
 				}
 		}
 		internal static void StopAll(MonoBehaviour owner) { Stop(owner, c => true); }
-	}
-
-	/// <summary>MonoBehaviour.Invoke / InvokeRepeating, on scaled time.</summary>
-	internal static class Invoker
-	{
-		class Call { public MonoBehaviour owner; public string method; public double time; public float repeat; }
-		static readonly List<Call> calls = new List<Call>();
-
-		internal static void Clear() { calls.Clear(); }
-		internal static void Add(MonoBehaviour owner, string method, float delay, float repeat)
-		{
-			calls.Add(new Call { owner = owner, method = method, time = Time.timeAsDouble + delay, repeat = repeat });
-		}
-		internal static void CancelAll(MonoBehaviour owner, string method) { calls.RemoveAll(c => c.owner == (object)owner && (method == null || c.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string method) { return calls.Exists(c => c.owner == (object)owner && (method == null || c.method == method)); }
-		internal static void Run()
-		{
-			foreach (Call c in calls.ToArray())
-			{
-				if (Object.IsNull(c.owner)) { calls.Remove(c); continue; }
-				if (Time.timeAsDouble < c.time - 1e-6 || !calls.Contains(c)) continue;
-				if (c.repeat > 0) c.time += c.repeat;
-				else calls.Remove(c);
-				if (c.owner.gameObject.activeInHierarchy)
-					EngineHost.CallMessage(c.owner, c.method);
-			}
-		}
 	}
 }

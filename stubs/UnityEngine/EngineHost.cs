@@ -10,7 +10,7 @@ namespace UnityEngine
 	/// <summary>
 	/// The frame loop and object registry. Each Frame(): time moves on by FrameLength (scaled by
 	/// Time.timeScale for game time), fixed steps (FixedUpdate), Start for new scripts, Update,
-	/// Invoke calls, coroutines, LateUpdate, end-of-frame coroutines, pending destroys, scene loads.
+	/// coroutines, LateUpdate, end-of-frame coroutines, pending destroys, scene loads.
 	/// </summary>
 	public static class EngineHost
 	{
@@ -23,7 +23,7 @@ namespace UnityEngine
 
 		// Live (non-template) game objects in creation order; destroyed ones are dropped at the end of each frame.
 		static readonly List<GameObject> objects = new List<GameObject>();
-		static readonly List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
+		static readonly List<Object> pendingDestroys = new List<Object>();
 		class SceneLoad { public string name; public AsyncOperation op; public int frame; }
 		static readonly List<SceneLoad> pendingLoads = new List<SceneLoad>();
 		static readonly List<Action> posted = new List<Action>();
@@ -43,13 +43,11 @@ namespace UnityEngine
 				{
 					RunStarts();
 					ForEachScript("FixedUpdate");
-					CoroutineRunner.RunPhase(CoroutinePhase.FixedUpdate);
 				}
 				finally { Time.inFixedStep = false; }
 			}
 			RunStarts();
 			ForEachScript("Update");
-			Invoker.Run();
 			CoroutineRunner.RunPhase(CoroutinePhase.Update);
 			ForEachScript("LateUpdate");
 			CoroutineRunner.RunPhase(CoroutinePhase.EndOfFrame);
@@ -106,7 +104,6 @@ namespace UnityEngine
 			pendingLoads.Clear();
 			posted.Clear();
 			CoroutineRunner.Clear();
-			Invoker.Clear();
 			Resources.ClearCache();
 			Time.Reset();
 			Input.Clear();
@@ -130,6 +127,12 @@ namespace UnityEngine
 			return null;
 		}
 
+		/// <summary>Every active GameObject of that name, in the order Find searches.</summary>
+		public static List<GameObject> FindAll(string name)
+		{
+			return AllActiveBreadthFirst().Where(go => go.name == name).ToList();
+		}
+
 		// ---------------- registry ----------------
 		internal static void Register(GameObject go) { objects.Add(go); }
 
@@ -149,7 +152,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static int RootIndex(GameObject go) { return Roots.IndexOf(go); }
 
 		internal static IEnumerable<Object> FindObjects(Type type, bool activeOnly)
 		{
@@ -274,19 +276,14 @@ namespace UnityEngine
 		}
 
 		// ---------------- destroy ----------------
-		internal static void ScheduleDestroy(Object obj, float delay)
-		{
-			pendingDestroys.Add(new KeyValuePair<Object, double>(obj, delay <= 0f ? double.NegativeInfinity : Time.timeAsDouble + delay));
-		}
+		internal static void ScheduleDestroy(Object obj) { pendingDestroys.Add(obj); }
 
 		static void RunDestroys()
 		{
-			KeyValuePair<Object, double>[] due = pendingDestroys.Where(p => p.Value <= Time.timeAsDouble + 1e-6).ToArray();
-			foreach (KeyValuePair<Object, double> p in due)
-			{
-				pendingDestroys.Remove(p);
-				DestroyNow(p.Key);
-			}
+			Object[] due = pendingDestroys.ToArray();
+			pendingDestroys.Clear();
+			foreach (Object o in due)
+				DestroyNow(o);
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -320,17 +317,14 @@ namespace UnityEngine
 				c.gameObject.components.Remove(c);
 			}
 			else
-			{
-				if (obj is ScriptableObject) { CallMessage(obj, "OnDisable"); CallMessage(obj, "OnDestroy"); }
 				obj.destroyed = true;
-			}
 		}
 
 		static void DestroyComponentState(Component c)
 		{
 			if (c.destroyed) return;
 			if (c.awoken) Safe(c.EngineOnDestroy);
-			else if (c is MonoBehaviour mb) { CoroutineRunner.StopAll(mb); Invoker.CancelAll(mb, null); }
+			else if (c is MonoBehaviour mb) CoroutineRunner.StopAll(mb);
 			c.destroyed = true;
 		}
 
@@ -364,7 +358,6 @@ namespace UnityEngine
 					DestroyNow(root);
 			objects.RemoveAll(g => g.destroyed);
 			Application.loadedLevelName = name;
-			Time.levelLoadTime = Time.scaledTime;
 
 			Type controller = TypeFinder.Find(name + "Controller", typeof(MonoBehaviour));
 			GameObject template = Resources.BuildPrefab(name, controller);
@@ -375,7 +368,7 @@ namespace UnityEngine
 				cam.transform.position = new Vector3(0f, 0f, -10f);
 				cam.AddComponent<Camera>();
 			}
-			GameObject sceneRoot = (GameObject)Cloner.Instantiate(template, null, false, null, null);
+			GameObject sceneRoot = (GameObject)Cloner.Instantiate(template, null, null);
 			sceneRoot.name = name;
 			try
 			{
@@ -406,47 +399,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a script message; errors are logged, as the engine does. An IEnumerator result is started as a coroutine.</summary>
-		internal static object CallMessage(object target, string name, object[] args = null, bool startCoroutine = true)
+		internal static object CallMessage(object target, string name, bool startCoroutine = true)
 		{
-			MethodInfo m;
-			if (args == null || args.Length == 0)
-				m = FindMessage(target.GetType(), name);
-			else
-				m = FindMessageWithArgument(target.GetType(), name, args[0]);
+			MethodInfo m = FindMessage(target.GetType(), name);
 			if (m == null) return null;
-			object result = Invoke(target, m, m.GetParameters().Length == 0 ? null : args);
+			object result = Invoke(target, m, null);
 			if (startCoroutine && result is IEnumerator routine && target is MonoBehaviour mb)
 				return mb.StartCoroutine(routine);
 			return result;
-		}
-
-		static MethodInfo FindMessageWithArgument(Type type, string name, object arg)
-		{
-			for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
-			{
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-				{
-					if (m.Name != name) continue;
-					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 1 && (arg == null || ps[0].ParameterType.IsInstanceOfType(arg))) return m;
-					if (ps.Length == 0) return m;
-				}
-			}
-			return null;
-		}
-
-		internal static bool SendMessageTo(GameObject go, string methodName, object value)
-		{
-			bool received = false;
-			foreach (Component c in go.components.ToArray())
-			{
-				if (!(c is MonoBehaviour) || c.destroyed) continue;
-				MethodInfo m = value == null ? FindMessage(c.GetType(), methodName) ?? FindMessageWithArgument(c.GetType(), methodName, null) : FindMessageWithArgument(c.GetType(), methodName, value);
-				if (m == null) continue;
-				received = true;
-				Invoke(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
-			}
-			return received;
 		}
 
 		static object Invoke(object target, MethodInfo m, object[] args)

@@ -1,55 +1,28 @@
-// Stand-in for the engine's UnityEngine.Events: UnityEvent (runtime listeners; AddListener/RemoveListener/RemoveAllListeners/Invoke) and UnityAction.
+// Stand-in for the engine's UnityEngine.Events: UnityEvent with persistent calls (a prefab's wiring) and runtime listeners (AddListener/RemoveListener/RemoveAllListeners/Invoke), and UnityAction.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-	public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
 	[Serializable]
-	public abstract class UnityEventBase
+	public class UnityEvent
 	{
-		internal readonly List<Delegate> listeners = new List<Delegate>();
-		protected void AddDelegate(Delegate d) { if (d != null) listeners.Add(d); }
-		protected void RemoveDelegate(Delegate d) { int i = listeners.LastIndexOf(d); if (i >= 0) listeners.RemoveAt(i); }
+		readonly List<UnityAction> listeners = new List<UnityAction>();
+		/// <summary>Calls wired in a prefab: a method by name on a target object; Instantiate keeps them, remapped to the copy.</summary>
+		internal readonly List<KeyValuePair<Object, string>> persistentCalls = new List<KeyValuePair<Object, string>>();
+		public void AddListener(UnityAction call) { if (call != null) listeners.Add(call); }
+		public void RemoveListener(UnityAction call) { int i = listeners.LastIndexOf(call); if (i >= 0) listeners.RemoveAt(i); }
 		public void RemoveAllListeners() { listeners.Clear(); }
-		public int GetPersistentEventCount() { return 0; }
-		protected Delegate[] Snapshot() { return listeners.ToArray(); }
-	}
-
-	[Serializable]
-	public class UnityEvent : UnityEventBase
-	{
-		public void AddListener(UnityAction call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
-		public void Invoke() { foreach (Delegate d in Snapshot()) ((UnityAction)d)(); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
-		public void Invoke(T0 arg0) { foreach (Delegate d in Snapshot()) ((UnityAction<T0>)d)(arg0); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0, T1> call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction<T0, T1> call) { RemoveDelegate(call); }
-		public void Invoke(T0 arg0, T1 arg1) { foreach (Delegate d in Snapshot()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0, T1, T2> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0, T1, T2> call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction<T0, T1, T2> call) { RemoveDelegate(call); }
-		public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (Delegate d in Snapshot()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
+		/// <summary>Calls the persistent calls, then the listeners present when the call starts, in the order added.</summary>
+		public void Invoke()
+		{
+			foreach (KeyValuePair<Object, string> call in persistentCalls.ToArray())
+				if (!Object.IsNull(call.Key))
+					call.Key.GetType().GetMethod(call.Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(call.Key, null);
+			foreach (UnityAction a in listeners.ToArray()) a();
+		}
 	}
 }

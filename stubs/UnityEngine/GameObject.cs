@@ -1,12 +1,9 @@
-// Stand-in for the engine's GameObject: components, active state, tags, layers, lookups by name and tag, SendMessage.
+// Stand-in for the engine's GameObject: components, active state, tags, layers, lookups by name and tag.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
 	public sealed class GameObject : Object
 	{
 		/// <summary>Where an object lives: a prefab/template (never updated), the loaded scene, or kept by DontDestroyOnLoad.</summary>
@@ -19,11 +16,6 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, LoadedScene) { }
-		public GameObject(string name, params Type[] components) : this(name, LoadedScene)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
 		internal GameObject(string name, int scene, bool rectTransform = false)
 		{
 			this.name = name;
@@ -38,7 +30,6 @@ namespace UnityEngine
 		public Transform transform { get { return ownTransform; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public string tag { get { return objectTag; } set { objectTag = value ?? "Untagged"; } }
 		public bool CompareTag(string tag) { return objectTag == tag; }
 
@@ -90,13 +81,8 @@ namespace UnityEngine
 				return null;
 			}
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-				{
-					if (req != null && GetComponent(req) == null)
-						AddComponent(req);
-				}
-			}
+				if (GetComponent(rc.type) == null)
+					AddComponent(rc.type);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			c.gameObject = this;
 			components.Add(c);
@@ -113,15 +99,7 @@ namespace UnityEngine
 					return c;
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (!c.destroyed && c.GetType().Name == type)
-					return c;
-			return null;
-		}
 		public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> found = new List<Component>();
@@ -131,10 +109,9 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { Component c = GetComponentInChildren(typeof(T), includeInactive); return c == null ? default(T) : (T)(object)c; }
-		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-		public Component GetComponentInChildren(Type type, bool includeInactive)
+		/// <summary>On this object or its children, depth first; only active ones unless includeInactive.</summary>
+		public T GetComponentInChildren<T>() { Component c = GetComponentInChildren(typeof(T), false); return c == null ? default(T) : (T)(object)c; }
+		internal Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			List<Component> found = new List<Component>();
 			CollectInChildren(type, includeInactive, found, true);
@@ -142,10 +119,8 @@ namespace UnityEngine
 		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-		public void GetComponentsInChildren<T>(List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(false)); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
 		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		internal Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> found = new List<Component>();
 			CollectInChildren(type, includeInactive, found, false);
@@ -169,27 +144,16 @@ namespace UnityEngine
 			}
 		}
 
-		public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
-		public T GetComponentInParent<T>(bool includeInactive) { Component c = GetComponentInParent(typeof(T), includeInactive); return c == null ? default(T) : (T)(object)c; }
-		public Component GetComponentInParent(Type type) { return GetComponentInParent(type, false); }
-		public Component GetComponentInParent(Type type, bool includeInactive)
+		/// <summary>On this object or its parents; only active ones.</summary>
+		public T GetComponentInParent<T>()
 		{
 			for (Transform t = ownTransform; t != null; t = t.parent)
 			{
-				if (!includeInactive && !t.gameObject.ActiveInTree) continue;
-				Component c = t.gameObject.GetComponent(type);
-				if (c != null) return c;
+				if (!t.gameObject.ActiveInTree) continue;
+				Component c = t.gameObject.GetComponent(typeof(T));
+				if (c != null) return (T)(object)c;
 			}
-			return null;
-		}
-		public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			List<Component> found = new List<Component>();
-			for (Transform t = ownTransform; t != null; t = t.parent)
-				if (includeInactive || t.gameObject.ActiveInTree)
-					found.AddRange(t.gameObject.GetComponents(typeof(T)));
-			return Cast<T>(found.ToArray());
+			return default(T);
 		}
 
 		static T[] Cast<T>(Component[] components)
@@ -200,61 +164,7 @@ namespace UnityEngine
 			return result;
 		}
 
-		// ---- messages ----
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if (!EngineHost.SendMessageTo(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			bool received = false;
-			foreach (Transform t in ownTransform.SelfAndDescendants())
-				if (t.gameObject.activeInHierarchy)
-					received |= EngineHost.SendMessageTo(t.gameObject, methodName, parameter);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			for (Transform t = ownTransform; t != null; t = t.parent)
-				received |= EngineHost.SendMessageTo(t.gameObject, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-		}
-
 		// ---- lookups ----
-		public static GameObject Find(string name)
-		{
-			if (name != null && name.Contains("/"))
-			{
-				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject root in EngineHost.Roots)
-				{
-					if (root.name != parts[0] || !root.activeInHierarchy) continue;
-					Transform t = root.transform.Find(parts[1]);
-					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-				}
-				return null;
-			}
-			return EngineHost.Find(name);
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in EngineHost.AllActiveBreadthFirst())
-				if (go.CompareTag(tag)) return go;
-			return null;
-		}
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> found = new List<GameObject>();

@@ -1,11 +1,7 @@
 // Stand-in for the engine's Object: destroyed objects read as null, Destroy at the end of the frame, Instantiate, DontDestroyOnLoad, FindObjectOfType; plus ScriptableObject.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int lastInstanceId;
@@ -14,8 +10,6 @@ namespace UnityEngine
 		string objectName = "";
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return instanceId; }
 		public override int GetHashCode() { return instanceId; }
 		public override bool Equals(object other) { return (other == null || other is Object) && Same(this, other as Object); }
 		public override string ToString() { return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")"; }
@@ -31,20 +25,11 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !Same(a, b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t)
+		/// <summary>Takes effect at the end of the frame.</summary>
+		public static void Destroy(Object obj)
 		{
-			if (IsNull(obj)) return;
-			EngineHost.ScheduleDestroy(obj, t);
+			if (!IsNull(obj)) EngineHost.ScheduleDestroy(obj);
 		}
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			if (IsNull(obj)) return;
-			EngineHost.DestroyNow(obj);
-		}
-		public static void DestroyObject(Object obj) { Destroy(obj); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -58,57 +43,18 @@ namespace UnityEngine
 			go.SetScene(GameObject.KeptScene);
 		}
 
-		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, null, true, position, rotation); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Instantiate(original, parent, true, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
+		/// <summary>A live copy of a GameObject (or of a component's GameObject) with its children and the serialized field values of its components.</summary>
+		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, position, rotation); }
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (Object o in EngineHost.FindObjects(type, true))
-				return o;
+			foreach (Object o in EngineHost.FindObjects(typeof(T), true))
+				return (T)o;
 			return null;
 		}
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> found = new List<T>();
-			foreach (Object o in EngineHost.FindObjects(typeof(T), true))
-				found.Add((T)o);
-			return found.ToArray();
-		}
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> found = new List<Object>();
-			foreach (Object o in EngineHost.FindObjects(type, true))
-				found.Add(o);
-			return found.ToArray();
-		}
 	}
 
-	/// <summary>A data asset; created with CreateInstance or loaded from a Resources .asset.json file.</summary>
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-		public static ScriptableObject CreateInstance(Type type)
-		{
-			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-			so.name = "";
-			EngineHost.CallMessage(so, "Awake");
-			EngineHost.CallMessage(so, "OnEnable");
-			return so;
-		}
-		public static ScriptableObject CreateInstance(string className)
-		{
-			Type t = TypeFinder.Find(className, typeof(ScriptableObject));
-			return t == null ? null : CreateInstance(t);
-		}
-		public void SetDirty() { }
-	}
+	/// <summary>A data asset, loaded from a Resources .asset.json file.</summary>
+	public class ScriptableObject : Object { }
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
@@ -13,9 +12,10 @@ namespace UnityEngine
 	/// Resources.Load(name[, type]):
 	/// <list type="bullet">
 	/// <item>name.asset.json: a ScriptableObject, its class named name (or "$type"), fields filled by name.</item>
-	/// <item>name.txt/.json/.bytes/...: a TextAsset.</item>
-	/// <item>name.prefab.json: a prefab {"components":[...], "children":{"child":{...}}, "fields":{"Type.field": value}, "tag", "layer", "active"}.</item>
-	/// <item>otherwise a prefab: a GameObject named name carrying the MonoBehaviour name or nameController (if one exists), each null serialized
+	/// <item>name.txt/.json/.bytes: a TextAsset.</item>
+	/// <item>name.prefab.json: a prefab {"components":[...], "children":{"child":{...}}, "fields":{"Type.field": value}, "tag": "...",
+	/// "clicks":{"object": "Method"}}; "clicks" wires the Button on the named object (added where missing) to the root's script method.</item>
+	/// <item>otherwise a prefab: a GameObject named name carrying the MonoBehaviour name or nameController (if one exists), each null public
 	/// GameObject/Component field filled with a child object named after the field (or a matching component on the object or its parents).</item>
 	/// <item>Sprites, AudioClips, Materials and other art: blank placeholders named after the resource.</item>
 	/// </list>
@@ -24,13 +24,12 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-		static readonly string[] textExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml", ".html", ".htm", ".yaml" };
+		static readonly string[] textExtensions = { ".txt", ".json", ".bytes" };
 		const int MaxFillDepth = 5;
 
 		internal static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (string.IsNullOrEmpty(path)) return null;
@@ -44,14 +43,6 @@ namespace UnityEngine
 			cache[key] = loaded;
 			return Adapt(loaded, type);
 		}
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			T one = Load<T>(path);
-			return one == null ? new T[0] : new[] { one };
-		}
-		public static void UnloadAsset(Object assetToUnload) { }
-		public static AsyncOperation UnloadUnusedAssets() { AsyncOperation op = new AsyncOperation(); op.Complete(); return op; }
-
 		internal static void ClearCache()
 		{
 			foreach (Object o in cache.Values)
@@ -109,8 +100,7 @@ namespace UnityEngine
 				case "asset":
 					return LoadAsset(leaf, File.ReadAllText(file));
 				case "text":
-					byte[] bytes = File.ReadAllBytes(file);
-					return new TextAsset(bytes, Encoding.UTF8.GetString(bytes)) { name = leaf };
+					return new TextAsset(File.ReadAllText(file)) { name = leaf };
 				case "none":
 					return null;
 				case "prefab":
@@ -291,8 +281,25 @@ namespace UnityEngine
 			{
 				GameObject root = BuildNode(name, doc.RootElement, mainType ?? MainScript(name), null, 0);
 				ApplySpecFields(root, doc.RootElement, root);
+				if (doc.RootElement.TryGetProperty("clicks", out JsonElement clicks))
+					foreach (JsonProperty click in clicks.EnumerateObject())
+						WireClick(root, click.Name, click.Value.GetString());
 				return root;
 			}
+		}
+
+		static void WireClick(GameObject root, string objectName, string method)
+		{
+			Transform named = FindDescendant(root.transform, objectName);
+			GameObject target = named != null ? named.gameObject : BuildNode(objectName, null, null, root, 1);
+			UI.Button button = target.GetComponent<UI.Button>() ?? target.AddComponent<UI.Button>();
+			foreach (Component c in root.components)
+				if (c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				{
+					button.onClick.persistentCalls.Add(new KeyValuePair<Object, string>(c, method));
+					return;
+				}
+			Debug.LogError("Resources: prefab " + root.name + " has no method " + method + " for " + objectName);
 		}
 
 		static GameObject BuildNode(string name, JsonElement? spec, Type mainType, GameObject parent, int depth)
@@ -316,8 +323,6 @@ namespace UnityEngine
 						else if (go.GetComponent(ct) == null || ct == typeof(RectTransform)) AddConcrete(go, ct);
 					}
 				if (s.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
-				if (s.TryGetProperty("layer", out JsonElement layer)) go.layer = layer.ValueKind == JsonValueKind.Number ? layer.GetInt32() : LayerMask.NameToLayer(layer.GetString());
-				if (s.TryGetProperty("active", out JsonElement active)) go.SetActiveRaw(active.GetBoolean());
 				if (s.TryGetProperty("children", out JsonElement children))
 					foreach (JsonProperty child in children.EnumerateObject())
 						BuildNode(child.Name, child.Value, null, go, depth + 1);
@@ -330,14 +335,12 @@ namespace UnityEngine
 			return go;
 		}
 
+		/// <summary>The component added for a field of an abstract engine type.</summary>
 		static readonly Dictionary<Type, Type> concrete = new Dictionary<Type, Type>
 		{
 			{ typeof(Renderer), typeof(SpriteRenderer) },
-			{ typeof(Collider2D), typeof(BoxCollider2D) },
-			{ typeof(Collider), typeof(BoxCollider) },
 			{ typeof(UI.Graphic), typeof(UI.Image) },
 			{ typeof(UI.MaskableGraphic), typeof(UI.Image) },
-			{ typeof(UI.Selectable), typeof(UI.Button) },
 			{ typeof(TMPro.TMP_Text), typeof(TMPro.TextMeshProUGUI) },
 		};
 
@@ -399,7 +402,7 @@ namespace UnityEngine
 		{
 			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (!f.IsInitOnly && f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsDefined(typeof(HideInInspector), false))
 						yield return f;
 		}
 
@@ -443,13 +446,7 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		readonly byte[] data;
-		readonly string content;
-		public TextAsset() : this(new byte[0], "") { }
-		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? ""), text ?? "") { }
-		internal TextAsset(byte[] bytes, string text) { data = bytes; content = text; }
-		public string text { get { return content; } }
-		public byte[] bytes { get { return data; } }
-		public override string ToString() { return content; }
+		internal TextAsset(string text) { this.text = text; }
+		public string text { get; private set; }
 	}
 }

@@ -1,27 +1,21 @@
-// Stand-in for the engine's Time: simulated time advanced by EngineHost.Frame (fixed frame length), scaled by timeScale.
+// Stand-in for the engine's Time: simulated time, advanced by EngineHost.Frame (a fixed frame length) and scaled by timeScale.
 namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static double scaledTime, unscaled, fixedTimeD, levelLoadTime;
+		internal static double scaledTime, unscaled, fixedTimeD;
 		internal static bool inFixedStep;
-		static float delta, unscaledDelta, scale = 1f;
+		static float delta, scale = 1f;
 
 		public static float time { get { return (float)timeAsDouble; } }
-		public static double timeAsDouble { get { return inFixedStep ? fixedTimeD : scaledTime; } }
+		internal static double timeAsDouble { get { return inFixedStep ? fixedTimeD : scaledTime; } }
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : delta; } }
-		public static float smoothDeltaTime { get { return delta; } }
 		public static float unscaledTime { get { return (float)unscaled; } }
-		public static float unscaledDeltaTime { get { return unscaledDelta; } }
 		/// <summary>Simulated as well, so that runs repeat exactly.</summary>
 		public static float realtimeSinceStartup { get { return (float)unscaled; } }
 		public static float fixedTime { get { return (float)fixedTimeD; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedUnscaledDeltaTime { get { return scale == 0 ? 0 : fixedDeltaTime / scale; } }
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
-		public static float timeSinceLevelLoad { get { return (float)(scaledTime - levelLoadTime); } }
 		public static int frameCount { get; private set; }
-		public static int captureFramerate { get; set; }
 		public static float timeScale
 		{
 			get { return scale; }
@@ -35,7 +29,6 @@ namespace UnityEngine
 		internal static void BeginFrame(float frameLength)
 		{
 			frameCount++;
-			unscaledDelta = frameLength;
 			unscaled += frameLength;
 			delta = frameLength * scale;
 			scaledTime += delta;
@@ -51,8 +44,8 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			scaledTime = unscaled = fixedTimeD = levelLoadTime = 0;
-			delta = unscaledDelta = 0;
+			scaledTime = unscaled = fixedTimeD = 0;
+			delta = 0;
 			scale = 1f;
 			fixedDeltaTime = 0.02f;
 			frameCount = 0;

@@ -1,4 +1,4 @@
-// Stand-in for the engine's WWW and WWWForm: real HTTP requests with HttpClient, run in the background; a request started in one frame has finished by the next.
+// Stand-in for the engine's WWW and WWWForm: a real HTTP POST with HttpClient, run in the background; a request started in one frame has finished by the next.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		static readonly List<Task> pending = new List<Task>();
@@ -18,29 +18,18 @@ namespace UnityEngine
 		volatile bool finished;
 		string errorText;
 		byte[] body = new byte[0];
-		Dictionary<string, string> headersReceived = new Dictionary<string, string>();
 
-		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
-			HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-			if (postData != null)
-			{
-				request.Content = new ByteArrayContent(postData);
-				request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
-			}
+			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
+			request.Content = new ByteArrayContent(postData ?? new byte[0]);
 			if (headers != null)
 			{
 				foreach (KeyValuePair<string, string> h in headers)
 				{
 					if (string.Equals(h.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
-					{
-						if (request.Content != null) request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value);
-					}
-					else if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null)
+						request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value);
+					else if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value))
 						request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
 				}
 			}
@@ -55,8 +44,6 @@ namespace UnityEngine
 				using (HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false))
 				{
 					body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers.Concat(response.Content.Headers))
-						headersReceived[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 					if (!response.IsSuccessStatusCode)
 						errorText = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
@@ -84,20 +71,11 @@ namespace UnityEngine
 			try { Task.WaitAll(tasks); } catch (AggregateException) { }
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return finished; } }
-		public float progress { get { return finished ? 1f : 0f; } }
-		public float uploadProgress { get { return finished ? 1f : 0f; } }
 		/// <summary>Null on success; a message on failure or a non-2xx status.</summary>
 		public string error { get { return finished ? errorText : null; } }
 		public byte[] bytes { get { return finished ? body : new byte[0]; } }
-		public string text { get { return finished ? Encoding.UTF8.GetString(body) : ""; } }
-		public Dictionary<string, string> responseHeaders { get { return finished ? headersReceived : new Dictionary<string, string>(); } }
 		public override bool keepWaiting { get { return !finished; } }
-		public void Dispose() { }
-
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace('+', ' ')); }
 	}
 
 	/// <summary>A url-encoded form body.</summary>
@@ -113,7 +91,7 @@ namespace UnityEngine
 		}
 		public byte[] data
 		{
-			get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => WWW.EscapeURL(f.Key) + "=" + WWW.EscapeURL(f.Value)))); }
+			get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value)))); }
 		}
 	}
 }
