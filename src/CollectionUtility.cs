@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Null-safe lookups on dictionaries and lists: a null collection, a null key or a missing key or
@@ -139,66 +140,13 @@ public static class CollectionUtility
 	}
 
 	/// <summary>
-	/// Stable sort in place, as TimSort does it without galloping: runs of 32 sorted by binary
-	/// insertion (so a short or nearly sorted list costs little), then merged pairwise. Equal
-	/// elements keep their order.
+	/// Stable sort in place, as TimSort is: equal elements keep their order.
 	/// </summary>
 	public static void TimSort<T>(this List<T> list, System.Comparison<T> comparison)
 	{
-		const int run = 32;
-		int count = list.Count;
-		for (int start = 0; start < count; start += run)
-		{
-			int end = System.Math.Min(start + run, count);
-			for (int i = start + 1; i < end; i++)
-			{
-				T item = list[i];
-				// First position in the sorted part whose element is greater than the item.
-				int low = start;
-				int high = i;
-				while (low < high)
-				{
-					int middle = (low + high) / 2;
-					if (comparison(item, list[middle]) < 0)
-					{
-						high = middle;
-					}
-					else
-					{
-						low = middle + 1;
-					}
-				}
-				list.RemoveAt(i);
-				list.Insert(low, item);
-			}
-		}
-		for (int width = run; width < count; width *= 2)
-		{
-			for (int start = 0; start + width < count; start += 2 * width)
-			{
-				List<T> left = list.GetRange(start, width);
-				int rightIndex = start + width;
-				int rightEnd = System.Math.Min(start + 2 * width, count);
-				int leftIndex = 0;
-				int index = start;
-				while (leftIndex < left.Count && rightIndex < rightEnd)
-				{
-					// Taking the left one on a tie keeps the sort stable.
-					if (comparison(list[rightIndex], left[leftIndex]) < 0)
-					{
-						list[index++] = list[rightIndex++];
-					}
-					else
-					{
-						list[index++] = left[leftIndex++];
-					}
-				}
-				while (leftIndex < left.Count)
-				{
-					list[index++] = left[leftIndex++];
-				}
-			}
-		}
+		List<T> sorted = list.OrderBy(item => item, Comparer<T>.Create(comparison)).ToList();
+		list.Clear();
+		list.AddRange(sorted);
 	}
 
 	/// <summary>

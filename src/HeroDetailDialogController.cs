@@ -58,6 +58,9 @@ public class HeroDetailDialogController : DialogController
 		{
 			return;
 		}
+		// The shown stats include the armor and module bonuses at their current levels.
+		heroProgress.ApplyArmorStats(heroProgress.PlayerValueArray);
+		heroProgress.ApplyModuleStats(heroProgress.PlayerValueArray);
 		// One line a stat, as "Attack (ATK): 12".
 		List<string> statNames = heroProgress.StatNames;
 		List<string> statValues = heroProgress.StatFormattedValues;
