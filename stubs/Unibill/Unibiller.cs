@@ -173,6 +173,19 @@ namespace Unibill
 			}
 		}
 
+		/// <summary>The engine host's reset (the app started anew in the same process): the listeners, products and purchases of the run before go, and purchases are unpaid again.</summary>
+		public static void Reset()
+		{
+			onBillerReady = null;
+			onTransactionsRestored = null;
+			onPurchaseFailed = null;
+			onPurchaseCompleteEvent = null;
+			onPurchaseDeferred = null;
+			items = new PurchasableItem[0];
+			StandInPays = false;
+			clearTransactions();
+		}
+
 		/// <summary>Forgets the purchases recorded in this run.</summary>
 		public static void clearTransactions()
 		{

@@ -20,6 +20,8 @@ public sealed class GameRun : IDisposable
 	{
 		Environment.SetEnvironmentVariable( "GAME_DATA_PATH", dataPath );
 		EngineHost.Reset();
+		// One process runs many games: the billing service's listeners from earlier ones go.
+		Unibill.Unibiller.Reset();
 		EngineHost.SceneLoaded += ScenesLoaded.Add;
 		Session.metaData = null;
 		Session.User = null;
