@@ -42,6 +42,9 @@ public class TutorialController : MonoBehaviorSingleton<TutorialController>
 	private void OnDestroy()
 	{
 		SceneController.Instance.PreLevelLoad -= OnPreLevelLoad;
+		// The static blocks do not outlive the controller that holds the step.
+		currentStep = null;
+		blockActions = blockAbilities = blockLevelUp = false;
 	}
 
 	/// <summary>

@@ -25,6 +25,8 @@ public sealed class GameRun : IDisposable
 		EngineHost.SceneLoaded += ScenesLoaded.Add;
 		Session.metaData = null;
 		Session.User = null;
+		Session.RegionDefinition = null;
+		RegionalMapController.UnlockListener = null;
 		Server.Start( 0 );
 		Session.environment.url = "http://127.0.0.1:" + Server.Port + "/";
 		if ( !serverUp )
