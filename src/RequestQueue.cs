@@ -176,6 +176,8 @@ public class RequestQueue : MonoBehaviorSingleton<RequestQueue>
         newRequestCommands.AddRange(sentRequestCommands);
         newRequestCommands.AddRange(requestCommands);
         requestCommands = newRequestCommands;
+        // They wait for the error dialog's retry, including a send asked for while in flight.
+        sendRequested = false;
 
         connectionErrorQueued = error;
     }

@@ -27,7 +27,7 @@ namespace GameServer
 				{
 					lock (server.NextServerCommands)
 					{
-						server.NextServerCommands.Add("{\"Type\":\"RateServerCommand\",\"texts\":{\"title\":\"Enjoying the game?\",\"rate\":\"RATE\",\"cancel\":\"LATER\",\"never\":\"NEVER\"}}");
+						server.NextServerCommands.Add("{\"Type\":\"RateServerCommand\",\"prefabName\":\"RateDialog\",\"texts\":{\"title\":\"Enjoying the game?\",\"rate\":\"RATE\",\"cancel\":\"LATER\",\"never\":\"NEVER\"}}");
 					}
 					Console.WriteLine("next answer: + RateServerCommand");
 				}
