@@ -35,6 +35,9 @@ public static class Program
 				case "tap":
 					Input.SetTouch( new Vector2( argument == "left" ? Screen.width * 0.25f : Screen.width * 0.75f, Screen.height * 0.5f ) );
 					break;
+				case "type":
+					TypeText( argument );
+					break;
 				case "open":
 					Open( argument );
 					break;
@@ -85,6 +88,22 @@ public static class Program
 		clickable.ButtonDown();
 		clickable.ButtonUp();
 		clickable.Clicked();
+	}
+
+	/// <summary>
+	/// Types the text into the input field on the active GameObject of that name.
+	/// </summary>
+	static void TypeText( string argument )
+	{
+		string[] parts = argument.Split( ' ', 2 );
+		GameObject target = EngineHost.Find( parts[0] );
+		TMPro.TMP_InputField field = target == null ? null : target.GetComponent<TMPro.TMP_InputField>();
+		if ( field == null )
+		{
+			Console.WriteLine( "No input field named " + parts[0] );
+			return;
+		}
+		field.text = parts.Length > 1 ? parts[1] : "";
 	}
 
 	/// <summary>
