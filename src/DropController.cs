@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// An item dropped by a killed enemy. It flies to the HUD's drop target; on arrival it is added to
-/// the battle report (paid on a win) and shown by the drop text. The battle ends only once every
-/// drop has arrived.
+/// An item dropped by a killed enemy. It is added to the battle report at once (paid on a win), so
+/// drops of the last kills are in the report sent at game over; it flies to the HUD's drop target
+/// and on arrival is shown by the drop text. The battle ends only once every drop has arrived.
 /// </summary>
 public class DropController : MonoBehaviour
 {
@@ -24,6 +24,7 @@ public class DropController : MonoBehaviour
 		dropController.startPosition = position;
 		dropController.startTime = Time.time;
 		GameController.gameController.dropsActive.Add(dropController);
+		GameController.gameController.battleReportBuilder.AddWinOnlyItemDefinition(dropDefinition.ItemDefinition, amount);
 	}
 
 	private void Update()
@@ -37,7 +38,6 @@ public class DropController : MonoBehaviour
 	private void Collect()
 	{
 		GameController.gameController.dropsActive.Remove(this);
-		GameController.gameController.battleReportBuilder.AddWinOnlyItemDefinition(dropDefinition.ItemDefinition, amount);
 		GameController.gameController.dropTextController.Add(dropDefinition, amount);
 		MonoBehaviorSingleton<GameObjectPool>.Instance.Store(gameObject);
 	}

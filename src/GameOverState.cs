@@ -130,6 +130,7 @@ public class GameOverState : GameState
 		}
 
 		dialogController.Show();
+		LevelUpDialogController.ShowIfAble();
 		controller.RefreshHud();
     }
 
