@@ -1,8 +1,6 @@
 /// <summary>
-/// The bundle the server currently offers the user, and until when.
+/// The bundle the server currently offers the user.
 /// </summary>
 public class BundleInfo
 {
-	public string bundleName;
-	public double endTime;
 }

@@ -46,13 +46,10 @@ public static class CombatUtility
 	}
 
 	/// <summary>
-	/// A [min, max] range; a missing range multiplies by 1.
+	/// A [min, max] range.
 	/// </summary>
 	private static float MultiplierInRange(System.Collections.Generic.List<int> range)
 	{
-		if (range == null || range.Count == 0)
-			return 1f;
-
 		return Random.Range((float)range[0], (float)range.LastElement());
 	}
 }

@@ -11,10 +11,10 @@ public class FillBarController : MonoBehaviour
 	private float targetPercent;
 	private float fillSpeed;
 
-	public void SetPercentFilled(float percent, bool lerp = false, float duration = 0f)
+	public void SetPercentFilled(float percent, bool lerp, float duration)
 	{
 		targetPercent = percent;
-		if (lerp && duration > 0f)
+		if (lerp)
 		{
 			// Reaches the new fill in duration seconds.
 			fillSpeed = Mathf.Abs(percent - fillImage.fillAmount) / duration;

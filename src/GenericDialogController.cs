@@ -28,7 +28,7 @@ public class GenericDialogController : DialogController
 		DialogController.Get<GenericDialogController>().ShowWithMessage(message, buttonTitle, confirmDelegate, cancelDelegate);
 	}
 
-	public void ShowWithMessage(string message, string buttonTitle, VoidDelegate confirmDelegate_ = null, VoidDelegate cancelDelegate_ = null, bool closeEnabled = true)
+	public void ShowWithMessage(string message, string buttonTitle, VoidDelegate confirmDelegate_, VoidDelegate cancelDelegate_ = null, bool closeEnabled = true)
 	{
 		messageText.text = message;
 		buttonText.text = buttonTitle;

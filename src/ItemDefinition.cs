@@ -7,10 +7,6 @@ public class ItemDefinition
 {
 	public enum ItemType
 	{
-		Currency,
-		Energy,
-		DayPass,
-		HeroComponent,
 	}
 
 	public string name;

@@ -30,10 +30,6 @@ public class SoundController : MonoBehaviorSingleton<SoundController>
 
 	public bool SoundEnabled
 	{
-		get
-		{
-			return soundEnabled;
-		}
 		set
 		{
 			soundEnabled = value;

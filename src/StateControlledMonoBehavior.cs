@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A MonoBehaviour run by states: setting State exits the old one and enters the new one, and the
-/// frame calls go to the current state.
+/// A MonoBehaviour run by states: setting State exits the old one and enters the new one, and
+/// FixedUpdate goes to the current state.
 /// </summary>
 public abstract class StateControlledMonoBehavior<BaseState, Controller> : MonoBehaviour where BaseState : ComponentState<Controller> where Controller : Component
 {
@@ -37,15 +37,5 @@ public abstract class StateControlledMonoBehavior<BaseState, Controller> : MonoB
 	protected virtual void FixedUpdate()
 	{
 		State.FixedUpdate();
-	}
-
-	protected virtual void Update()
-	{
-		State.Update();
-	}
-
-	protected virtual void LateUpdate()
-	{
-		State.LateUpdate();
 	}
 }

@@ -36,7 +36,7 @@ public static class StringUtility
 	public static string FormatAsTime(double seconds, int decimals = 2)
 	{
 		double factor = Math.Pow(10, decimals);
-		long units = (long)Math.Floor(Math.Max(0, seconds) * factor);
+		long units = (long)Math.Floor(seconds * factor);
 		long wholeSeconds = units / (long)factor;
 		string time = wholeSeconds >= 3600
 			? string.Format("{0}:{1:00}:{2:00}", wholeSeconds / 3600, wholeSeconds / 60 % 60, wholeSeconds % 60)

@@ -95,12 +95,4 @@ public class ValueArray
 		multipliers[index] = multiplier;
 		IndexChange(index);
 	}
-
-	/// <summary>
-	/// Adder times multiplier; subclasses add their base values.
-	/// </summary>
-	public virtual float this[int index]
-	{
-		get { return adders[index] * multipliers[index]; }
-	}
 }

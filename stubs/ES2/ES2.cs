@@ -1,4 +1,4 @@
-// Stand-in for Easy Save 2 (ES2): values saved and loaded by key, one file per key in the default save folder under Application.persistentDataPath.
+// Stand-in for Easy Save 2 (ES2): strings saved and loaded by key, one file per key in the default save folder under Application.persistentDataPath.
 using System;
 using System.IO;
 
@@ -20,7 +20,7 @@ public static class ES2
 		Directory.CreateDirectory(DefaultFolder);
 		using (FileStream stream = File.Create(PathFor(identifier)))
 		{
-			new ES2Writer(stream).WriteValue(data);
+			new ES2Writer(stream).Write((string)(object)data);
 		}
 	}
 
@@ -28,7 +28,7 @@ public static class ES2
 	{
 		using (FileStream stream = File.OpenRead(PathFor(identifier)))
 		{
-			return (T)new ES2Reader(stream).ReadValue(typeof(T));
+			return (T)(object)new ES2Reader(stream).Read_string();
 		}
 	}
 
@@ -57,12 +57,10 @@ public static class ES2
 /// <summary>Writes and reads one type of value for ES2.</summary>
 public abstract class ES2Type
 {
-	public Type type;
 	public byte key;
 
 	protected ES2Type(Type type)
 	{
-		this.type = type;
 	}
 
 	public abstract void Write(object data, ES2Writer writer);
@@ -71,7 +69,7 @@ public abstract class ES2Type
 
 public sealed class ES2_float : ES2Type
 {
-	public ES2_float() : base(typeof(float)) { key = 3; }
+	public ES2_float() : base(typeof(float)) { }
 
 	public override void Write(object data, ES2Writer writer)
 	{
@@ -93,30 +91,18 @@ public class ES2Writer
 		writer = new BinaryWriter(stream);
 	}
 
-	public void Write(byte value) { writer.Write(value); writer.Flush(); }
-	public void Write(int value) { writer.Write(value); writer.Flush(); }
-	public void Write(float value) { writer.Write(value); writer.Flush(); }
-	public void Write(string value) { writer.Write(value); writer.Flush(); }
+	public void Write(byte value) { writer.Write(value); }
+	public void Write(int value) { writer.Write(value); }
+	public void Write(float value) { writer.Write(value); }
+	public void Write(string value) { writer.Write(value); }
 
-	/// <summary>An array: its length, then each element.</summary>
+	/// <summary>An array of floats (the one kind saved): its length, then each element.</summary>
 	public void Write<T>(T[] values)
 	{
 		writer.Write(values.Length);
 		foreach (T value in values)
 		{
-			WriteValue(value);
-		}
-	}
-
-	internal void WriteValue(object value)
-	{
-		switch (value)
-		{
-			case string s: Write(s); break;
-			case int i: Write(i); break;
-			case float f: Write(f); break;
-			case byte b: Write(b); break;
-			default: throw new NotSupportedException("ES2 stand-in cannot save a " + value.GetType());
+			Write((float)(object)value);
 		}
 	}
 }
@@ -144,14 +130,5 @@ public class ES2Reader
 			values[i] = (T)type.Read(this);
 		}
 		return values;
-	}
-
-	internal object ReadValue(Type type)
-	{
-		if (type == typeof(string)) return Read_string();
-		if (type == typeof(int)) return Read_int();
-		if (type == typeof(float)) return Read_float();
-		if (type == typeof(byte)) return Read_byte();
-		throw new NotSupportedException("ES2 stand-in cannot load a " + type);
 	}
 }

@@ -1,19 +1,11 @@
-// Stand-in for the Facebook SDK (FB, FBResult): it initialises, but a login never succeeds (the callback reports an error).
+// Stand-in for the Facebook SDK (FB, FBResult): it initialises, but a login never succeeds (IsLoggedIn stays false).
 public delegate void InitDelegate();
 public delegate void HideUnityDelegate(bool isUnityShown);
 public delegate void FacebookDelegate(FBResult result);
 
-/// <summary>The answer to a Facebook call.</summary>
+/// <summary>The answer to a Facebook call; the game reads FB's state instead.</summary>
 public class FBResult
 {
-	public string Error { get; private set; }
-	public string Text { get; private set; }
-
-	public FBResult(string text, string error = null)
-	{
-		Text = text;
-		Error = error;
-	}
 }
 
 public static class FB
@@ -23,22 +15,16 @@ public static class FB
 	public static string UserId { get { return string.Empty; } }
 	public static string AccessToken { get { return string.Empty; } }
 
-	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
+	public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity, string authResponse)
 	{
 		IsInitialized = true;
-		if (onInitComplete != null)
-		{
-			onInitComplete();
-		}
+		onInitComplete();
 	}
 
-	/// <summary>Never logs in: the callback gets an error and IsLoggedIn stays false.</summary>
-	public static void Login(string scope = "", FacebookDelegate callback = null)
+	/// <summary>Never logs in: the callback is answered and IsLoggedIn stays false.</summary>
+	public static void Login(string scope, FacebookDelegate callback)
 	{
-		if (callback != null)
-		{
-			callback(new FBResult(string.Empty, "Facebook login is not available"));
-		}
+		callback(new FBResult());
 	}
 
 	public static void Logout()

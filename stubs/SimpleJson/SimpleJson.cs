@@ -73,8 +73,7 @@ namespace SimpleJson
 
 		/// <summary>
 		/// Writes public fields and readable properties by each value's runtime type. As in SimpleJson, a
-		/// dictionary of string to object or string is a JSON object, any other dictionary or collection
-		/// an array (a dictionary's entries as {"Key":..,"Value":..}), enums numbers, DateTime ISO 8601 text.
+		/// dictionary or collection is an array (a dictionary's entries as {"Key":..,"Value":..}), enums numbers.
 		/// </summary>
 		public static string SerializeObject(object json)
 		{
@@ -101,18 +100,9 @@ namespace SimpleJson
 				case bool b: writer.WriteBooleanValue(b); return;
 				case Enum e: writer.WriteNumberValue(Convert.ToInt64(e, CultureInfo.InvariantCulture)); return;
 				case int i: writer.WriteNumberValue(i); return;
-				case long l: writer.WriteNumberValue(l); return;
 				case float f: writer.WriteNumberValue(f); return;
 				case double d: writer.WriteNumberValue(d); return;
 				case decimal m: writer.WriteNumberValue(m); return;
-				case short or ushort or byte or sbyte or uint: writer.WriteNumberValue(Convert.ToInt64(value, CultureInfo.InvariantCulture)); return;
-				case ulong u: writer.WriteNumberValue(u); return;
-				case char c: writer.WriteStringValue(c.ToString()); return;
-				case DateTime t: writer.WriteStringValue(t.ToUniversalTime().ToString("yyyy-MM-dd\\THH:mm:ss.FFFFFFF\\Z", CultureInfo.InvariantCulture)); return;
-				case Guid g: writer.WriteStringValue(g.ToString("D")); return;
-				case Type type: writer.WriteStringValue(type.FullName); return;
-				case IDictionary<string, object> objects: WriteObject(writer, objects); return;
-				case IDictionary<string, string> strings: WriteObject(writer, strings); return;
 				case IEnumerable items:
 					writer.WriteStartArray();
 					foreach (object item in items)
@@ -131,22 +121,11 @@ namespace SimpleJson
 					writer.WritePropertyName(field.Name);
 					WriteValue(writer, field.GetValue(value));
 				}
-				else if (member is PropertyInfo property && property.CanRead && property.GetGetMethod() != null && property.GetIndexParameters().Length == 0)
+				else if (member is PropertyInfo property && property.GetGetMethod() != null)
 				{
 					writer.WritePropertyName(property.Name);
 					WriteValue(writer, property.GetValue(value));
 				}
-			}
-			writer.WriteEndObject();
-		}
-
-		static void WriteObject<T>(Utf8JsonWriter writer, IDictionary<string, T> dictionary)
-		{
-			writer.WriteStartObject();
-			foreach (KeyValuePair<string, T> entry in dictionary)
-			{
-				writer.WritePropertyName(entry.Key);
-				WriteValue(writer, entry.Value);
 			}
 			writer.WriteEndObject();
 		}

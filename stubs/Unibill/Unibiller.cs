@@ -2,14 +2,13 @@
 // a purchase fails unless a test's own call has set Unibiller.StandInPays.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json;
 
 /// <summary>How a product is bought.</summary>
 public enum PurchaseType
 {
 	Consumable,
-	NonConsumable,
-	Subscription,
 }
 
 namespace Unibill
@@ -17,19 +16,16 @@ namespace Unibill
 	public class ProductDefinition
 	{
 		public string Id { get; private set; }
-		public PurchaseType Type { get; private set; }
 
 		public ProductDefinition(string id, PurchaseType type)
 		{
 			Id = id;
-			Type = type;
 		}
 	}
 
 	public enum UnibillState
 	{
 		SUCCESS,
-		SUCCESS_WITH_ERRORS,
 		CRITICAL_ERROR,
 	}
 
@@ -101,62 +97,39 @@ namespace Unibill
 		/// </summary>
 		public static void Initialise(List<ProductDefinition> products)
 		{
-			JsonElement inventory = default(JsonElement);
-			UnityEngine.TextAsset inventoryAsset = UnityEngine.Resources.Load("unibillInventory.json") as UnityEngine.TextAsset;
-			if (inventoryAsset != null)
+			JsonElement inventory = JsonDocument.Parse(((UnityEngine.TextAsset)UnityEngine.Resources.Load("unibillInventory.json")).text).RootElement.GetProperty("purchasableItems");
+			items = products.Select(product =>
 			{
-				JsonDocument.Parse(inventoryAsset.text).RootElement.TryGetProperty("purchasableItems", out inventory);
-			}
-
-			List<PurchasableItem> list = new List<PurchasableItem>();
-			foreach (ProductDefinition product in products)
-			{
-				PurchasableItem item = new PurchasableItem { Id = product.Id, AvailableToPurchase = true, localizedTitle = product.Id, localizedDescription = string.Empty, localizedPriceString = string.Empty, isoCurrencySymbol = string.Empty };
-				JsonElement entry;
-				if (inventory.ValueKind == JsonValueKind.Object && inventory.TryGetProperty(product.Id, out entry))
+				JsonElement entry = inventory.GetProperty(product.Id);
+				return new PurchasableItem
 				{
-					JsonElement value;
-					if (entry.TryGetProperty("localizedTitle", out value)) item.localizedTitle = value.GetString();
-					if (entry.TryGetProperty("localizedDescription", out value)) item.localizedDescription = value.GetString();
-					if (entry.TryGetProperty("localizedPriceString", out value)) item.localizedPriceString = value.GetString();
-					if (entry.TryGetProperty("priceInLocalCurrency", out value)) item.priceInLocalCurrency = value.GetDecimal();
-					if (entry.TryGetProperty("isoCurrencySymbol", out value)) item.isoCurrencySymbol = value.GetString();
-				}
-				list.Add(item);
-			}
-			items = list.ToArray();
-
-			if (onBillerReady != null)
-			{
-				onBillerReady(UnibillState.SUCCESS);
-			}
+					Id = product.Id,
+					AvailableToPurchase = true,
+					localizedTitle = entry.GetProperty("localizedTitle").GetString(),
+					localizedDescription = entry.GetProperty("localizedDescription").GetString(),
+					localizedPriceString = entry.GetProperty("localizedPriceString").GetString(),
+					priceInLocalCurrency = entry.GetProperty("priceInLocalCurrency").GetDecimal(),
+					isoCurrencySymbol = entry.GetProperty("isoCurrencySymbol").GetString(),
+				};
+			}).ToArray();
+			onBillerReady?.Invoke(UnibillState.SUCCESS);
 		}
 
 		/// <summary>Unpaid: the failure event. Only with StandInPays the purchase completes, with a new transaction and receipt.</summary>
-		public static void initiatePurchase(string productId, string developerPayload = "")
+		public static void initiatePurchase(string productId, string developerPayload)
 		{
 			PurchasableItem item = Array.Find(items, candidate => candidate.Id == productId);
-			if (item == null)
-			{
-				item = new PurchasableItem { Id = productId, localizedTitle = productId };
-			}
 
 			if (!StandInPays)
 			{
-				if (onPurchaseFailed != null)
-				{
-					onPurchaseFailed(new PurchaseFailedEvent { PurchasedItem = item, Reason = PurchaseFailureReason.PaymentDeclined });
-				}
+				onPurchaseFailed?.Invoke(new PurchaseFailedEvent { PurchasedItem = item, Reason = PurchaseFailureReason.PaymentDeclined });
 				return;
 			}
 
 			string transactionId = Guid.NewGuid().ToString("N");
 			string receipt = JsonSerializer.Serialize(new Dictionary<string, string> { { "productId", productId }, { "transactionId", transactionId }, { "developerPayload", developerPayload } });
 			receipts.Add(receipt);
-			if (onPurchaseCompleteEvent != null)
-			{
-				onPurchaseCompleteEvent(new PurchaseEvent { PurchasedItem = item, TransactionId = transactionId, Receipt = receipt });
-			}
+			onPurchaseCompleteEvent?.Invoke(new PurchaseEvent { PurchasedItem = item, TransactionId = transactionId, Receipt = receipt });
 		}
 
 		public static void finishPurchase(string productId, string transactionId)
@@ -167,10 +140,7 @@ namespace Unibill
 		/// <summary>Nothing is restored from the stand-in beyond what this run bought; the restore reports done.</summary>
 		public static void restoreTransactions()
 		{
-			if (onTransactionsRestored != null)
-			{
-				onTransactionsRestored(true);
-			}
+			onTransactionsRestored?.Invoke(true);
 		}
 
 		/// <summary>The engine host's reset (the app started anew in the same process): the listeners, products and purchases of the run before go, and purchases are unpaid again.</summary>
@@ -207,16 +177,9 @@ namespace Unibill
 			public void refreshAppReceipt()
 			{
 				if (receipts.Count > 0)
-				{
-					if (onAppReceiptRefreshed != null)
-					{
-						onAppReceiptRefreshed("[" + string.Join(",", receipts) + "]");
-					}
-				}
-				else if (onAppReceiptRefreshFailed != null)
-				{
-					onAppReceiptRefreshFailed();
-				}
+					onAppReceiptRefreshed?.Invoke("[" + string.Join(",", receipts) + "]");
+				else
+					onAppReceiptRefreshFailed?.Invoke();
 			}
 		}
 	}

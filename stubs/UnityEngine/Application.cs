@@ -5,7 +5,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public static class Application
 	{
@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isEditor { get { return false; } }
 
-		public static string loadedLevelName { get; internal set; } = "";
 		/// <summary>Loads the scene at the end of this frame.</summary>
 		public static void LoadLevel(string name) { EngineHost.RequestSceneLoad(name, 0); }
 		/// <summary>Completes on a later frame: the scene is loaded at the end of the next frame.</summary>

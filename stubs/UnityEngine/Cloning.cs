@@ -18,10 +18,7 @@ namespace UnityEngine
 		{
 			if (Object.IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject sourceGo = original as GameObject ?? (original as Component)?.gameObject;
-			if (sourceGo == null)
-				return CloneAsset(original);
-
+			GameObject sourceGo = (GameObject)original;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject clone = CreateShell(sourceGo, map);
 			clone.name = sourceGo.name + "(Clone)";
@@ -38,7 +35,7 @@ namespace UnityEngine
 				if (t.gameObject.activeInHierarchy)
 					EngineHost.ActivateObject(t.gameObject);
 
-			return original is Component oc ? (Object)map[oc] : clone;
+			return clone;
 		}
 
 		static GameObject CreateShell(GameObject source, Dictionary<object, object> map)
@@ -52,7 +49,7 @@ namespace UnityEngine
 			map[source.transform] = go.transform;
 			foreach (Component c in source.components)
 			{
-				if (c is Transform || c.destroyed) continue;
+				if (c is Transform) continue;
 				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
 				copy.gameObject = go;
 				if (copy is Behaviour b) b.SetEnabledRaw(((Behaviour)c).enabled);
@@ -61,7 +58,6 @@ namespace UnityEngine
 			}
 			foreach (Transform child in source.transform.children)
 			{
-				if (child.destroyed) continue;
 				GameObject childCopy = CreateShell(child.gameObject, map);
 				childCopy.transform.parentTransform = go.transform;
 				go.transform.children.Add(childCopy.transform);
@@ -69,15 +65,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		static Object CloneAsset(Object original)
-		{
-			Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-			CopyFields(original, copy, new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
-			copy.name = original.name + "(Clone)";
-			return copy;
-		}
-
-		/// <summary>Fields the engine would copy: for game types, serialized ones (public, not static/readonly/[NonSerialized]); for engine types, their state fields.</summary>
+		/// <summary>Fields the engine would copy: for game types, serialized ones (public, not static/readonly); for engine types, their state fields.</summary>
 		static FieldInfo[] FieldsOf(Type type)
 		{
 			if (fieldCache.TryGetValue(type, out FieldInfo[] fields)) return fields;
@@ -86,15 +74,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
-					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-					if (t.Assembly == engineAssembly)
-					{
-						if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-						if (typeof(UnityEvent).IsAssignableFrom(f.FieldType)) { list.Add(f); continue; }
-						if (!f.FieldType.IsValueType && f.FieldType != typeof(string) && !typeof(Object).IsAssignableFrom(f.FieldType)) continue;
-						list.Add(f);
-					}
-					else if (f.IsPublic && Serializable(f.FieldType))
+					if (!f.IsInitOnly && (t.Assembly == engineAssembly || f.IsPublic && Serializable(f.FieldType)))
 						list.Add(f);
 				}
 			}
@@ -112,7 +92,7 @@ namespace UnityEngine
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
 			if (t.IsArray || typeof(Delegate).IsAssignableFrom(t) || t.IsInterface || t.IsAbstract || t == typeof(object) || t == typeof(decimal)) return false;
 			if (t.IsGenericType) return false;
-			if (t.Assembly == engineAssembly) return t.IsValueType || typeof(UnityEvent).IsAssignableFrom(t);
+			if (t.Assembly == engineAssembly) return t.IsValueType;
 			return t.IsDefined(typeof(SerializableAttribute), false) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
 		}
 
@@ -126,12 +106,12 @@ namespace UnityEngine
 					f.SetValue(target, CopyEvent((UnityEvent)value, f.FieldType, map));
 					continue;
 				}
-				f.SetValue(target, Copy(value, f.FieldType, map, 0, f.DeclaringType.Assembly == engineAssembly));
+				f.SetValue(target, Copy(value, f.FieldType, map, 0));
 			}
 		}
 
 		/// <summary>A serialized value as the engine copies it: references into the clone remapped, lists/arrays/plain classes copied deeply, nulls filled in.</summary>
-		internal static object Copy(object value, Type type, Dictionary<object, object> map, int depth, bool engineField = false)
+		internal static object Copy(object value, Type type, Dictionary<object, object> map, int depth)
 		{
 			if (typeof(Object).IsAssignableFrom(type) || value is Object)
 			{
@@ -139,8 +119,8 @@ namespace UnityEngine
 				if (Object.IsNull(o)) return null;
 				return map.TryGetValue(o, out object mapped) ? mapped : o;
 			}
-			if (type.IsPrimitive || type.IsEnum || type.IsValueType) return value;
-			if (type == typeof(string)) return value ?? (engineField ? null : "");
+			if (type.IsValueType) return value;
+			if (type == typeof(string)) return value ?? "";
 			if (depth > 7) return null;
 			if (type.IsArray)
 			{
@@ -158,11 +138,8 @@ namespace UnityEngine
 					foreach (object item in src) dst.Add(Copy(item, e, map, depth + 1));
 				return dst;
 			}
-			if (typeof(UnityEvent).IsAssignableFrom(type)) return CopyEvent((UnityEvent)value, type, map);
 			Type actual = value?.GetType() ?? type;
-			if (actual.IsAbstract) return null;
 			object copy = NewPlain(actual);
-			if (copy == null) return null;
 			if (value != null)
 			{
 				foreach (FieldInfo f in FieldsOf(actual))
@@ -179,9 +156,8 @@ namespace UnityEngine
 		static UnityEvent CopyEvent(UnityEvent source, Type type, Dictionary<object, object> map)
 		{
 			UnityEvent copy = (UnityEvent)Activator.CreateInstance(type, true);
-			if (source != null)
-				foreach (KeyValuePair<Object, string> call in source.persistentCalls)
-					copy.persistentCalls.Add(new KeyValuePair<Object, string>(map.TryGetValue(call.Key, out object mapped) ? (Object)mapped : call.Key, call.Value));
+			foreach (KeyValuePair<Object, string> call in source.persistentCalls)
+				copy.persistentCalls.Add(new KeyValuePair<Object, string>(map.TryGetValue(call.Key, out object mapped) ? (Object)mapped : call.Key, call.Value));
 			return copy;
 		}
 
@@ -189,7 +165,6 @@ namespace UnityEngine
 		{
 			try { return Activator.CreateInstance(t, true); }
 			catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }
-			catch (Exception) { return null; }
 		}
 
 		/// <summary>Gives serialized fields that are null the values the engine's deserializer would: "" for strings, empty arrays/lists, new plain objects.</summary>

@@ -1,5 +1,4 @@
 // Stand-in for the engine's Component, Behaviour, Transform and RectTransform (parent/children, local and world position, rotation, scale).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,7 +11,6 @@ namespace UnityEngine
 		internal bool awoken, enabledCalled;
 
 		public Transform transform { get { return gameObject?.transform; } }
-		public string tag { get { return gameObject?.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; else base.name = value; } }
 		public bool CompareTag(string tag) { return gameObject != null && gameObject.CompareTag(tag); }
 
@@ -20,9 +18,6 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
-		public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
 
 		/// <summary>Whether OnEnable/OnDisable apply (Behaviours can be disabled).</summary>
 		internal virtual bool EnabledFlag { get { return true; } }
@@ -61,9 +56,9 @@ namespace UnityEngine
 		internal Vector3 localScl = Vector3.one;
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
+		public Quaternion localRotation { set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { set { localRot = Quaternion.Euler(value); } }
 
 		/// <summary>World position: the parent's position plus the local position turned and scaled by the parent.</summary>
 		public Vector3 position
@@ -76,9 +71,8 @@ namespace UnityEngine
 			get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
 			set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl); } }
-		internal Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		internal Vector3 TransformPoint(Vector3 p) { return rotation * Vector3.Scale(lossyScale, p) + position; }
 		internal Vector3 InverseTransformPoint(Vector3 p)
@@ -90,18 +84,13 @@ namespace UnityEngine
 		public void Translate(Vector3 translation) { position += rotation * translation; }
 
 		// ---- hierarchy ----
-		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+		public Transform parent { get { return parentTransform; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == parentTransform) return;
-			if (p != null && (p == this || p.IsChildOf(this)))
-			{
-				Debug.LogError("Cannot make a transform a child of itself or of one of its children");
-				return;
-			}
 			Vector3 wp = position, ws = lossyScale;
 			Quaternion wr = rotation;
 			EngineHost.ChangeActivation(gameObject, () =>
@@ -122,28 +111,12 @@ namespace UnityEngine
 				localScl = new Vector3(ps.x == 0 ? ws.x : ws.x / ps.x, ps.y == 0 ? ws.y : ws.y / ps.y, ps.z == 0 ? ws.z : ws.z / ps.z);
 			}
 		}
-		internal bool IsChildOf(Transform p)
-		{
-			for (Transform t = this; t != null; t = t.parentTransform)
-				if (t == p) return true;
-			return false;
-		}
+		/// <summary>The child of that name.</summary>
 		internal Transform Find(string name)
 		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				if (part == "..") next = t.parentTransform;
-				else
-				{
-					foreach (Transform c in t.children)
-						if (!c.destroyed && c.gameObject.name == part) { next = c; break; }
-				}
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
+			foreach (Transform c in children)
+				if (c.gameObject.name == name) return c;
+			return null;
 		}
 		public void SetAsLastSibling()
 		{
@@ -193,7 +166,7 @@ namespace UnityEngine
 		Vector2 size = new Vector2(100f, 100f);
 
 		/// <summary>Taken as the local position (anchors are taken to sit at the parent's pivot).</summary>
-		public Vector2 anchoredPosition { get { return new Vector2(localPos.x, localPos.y); } set { localPos = new Vector3(value.x, value.y, localPos.z); } }
+		public Vector2 anchoredPosition { set { localPos = new Vector3(value.x, value.y, localPos.z); } }
 		public Vector3 anchoredPosition3D { get { return localPos; } set { localPos = value; } }
 		public Vector2 sizeDelta { get { return size; } set { size = value; } }
 		internal override void CopyFrom(Transform o)

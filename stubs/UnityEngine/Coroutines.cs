@@ -1,4 +1,4 @@
-// Stand-in for the engine's coroutines and yield instructions (WaitForSeconds, WaitForEndOfFrame, AsyncOperation, WWW, nested IEnumerators, Coroutine).
+// Stand-in for the engine's coroutines and yield instructions (WaitForSeconds, AsyncOperation, WWW, nested IEnumerators, Coroutine).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,14 +12,14 @@ namespace UnityEngine
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
+	/// <summary>Waited on as a nested IEnumerator: polled each frame until keepWaiting is false.</summary>
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
 		public object Current { get { return null; } }
 		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
+		public void Reset() { }
 	}
 	/// <summary>A scene load in progress (see Application.LoadLevelAsync).</summary>
 	public class AsyncOperation : YieldInstruction
@@ -37,25 +37,21 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal int waitFrame;
 		internal double waitUntil;
 		internal bool done;
-		internal readonly List<Coroutine> waiters = new List<Coroutine>();
 	}
 
-	internal enum CoroutinePhase { Update, EndOfFrame }
-
-	/// <summary>Runs every coroutine; the first step runs inside StartCoroutine, the rest in the frame phases.</summary>
+	/// <summary>Runs every coroutine; the first step runs inside StartCoroutine, the rest after Update.</summary>
 	internal static class CoroutineRunner
 	{
 		static readonly List<Coroutine> running = new List<Coroutine>();
 
 		internal static void Clear() { running.Clear(); }
 
-		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (Object.IsNull(owner) || owner.gameObject == null || !owner.gameObject.activeInHierarchy)
@@ -63,7 +59,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + (owner == null ? "null" : owner.name) + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			Coroutine c = new Coroutine { owner = owner, routine = routine };
 			c.stack.Push(routine);
 			running.Add(c);
 			Advance(c);
@@ -83,7 +79,7 @@ namespace UnityEngine
 				catch (Exception e)
 				{
 					Debug.LogException(e);
-					Finish(c, false);
+					Finish(c);
 					return;
 				}
 				if (c.done) return;
@@ -93,12 +89,7 @@ namespace UnityEngine
 					continue;
 				}
 				object y = top.Current;
-				if (y is Coroutine other)
-				{
-					if (other.done) continue;
-					other.waiters.Add(c);
-				}
-				else if (y is IEnumerator nested)
+				if (y is IEnumerator nested)
 				{
 					c.stack.Push(nested);
 					continue;
@@ -109,49 +100,31 @@ namespace UnityEngine
 					c.waitUntil = Time.timeAsDouble + w.seconds;
 				return;
 			}
-			if (!c.done) Finish(c, true);
+			if (!c.done) Finish(c);
 		}
 
-		static void Finish(Coroutine c, bool wakeWaiters)
+		static void Finish(Coroutine c)
 		{
 			c.done = true;
 			running.Remove(c);
-			if (!wakeWaiters) return;
-			foreach (Coroutine w in c.waiters.ToArray())
-				if (!w.done && w.wait == c)
-					Advance(w);
-			c.waiters.Clear();
 		}
 
-		internal static void RunPhase(CoroutinePhase phase)
+		/// <summary>Moves on every coroutine whose wait is over: one frame for null, the time for WaitForSeconds, the load for AsyncOperation.</summary>
+		internal static void Run()
 		{
 			foreach (Coroutine c in running.ToArray())
 			{
-				if (c.done) continue;
-				if (Ready(c, phase))
+				if (c.done || Time.frameCount <= c.waitFrame) continue;
+				if (c.wait is WaitForSeconds ? Time.timeAsDouble >= c.waitUntil - 1e-6 : !(c.wait is AsyncOperation op) || op.isDone)
 					Advance(c);
 			}
-		}
-
-		static bool Ready(Coroutine c, CoroutinePhase phase)
-		{
-			object w = c.wait;
-			if (phase == CoroutinePhase.EndOfFrame) return w is WaitForEndOfFrame;
-			if (w is WaitForEndOfFrame || w is Coroutine) return false;
-			if (Time.frameCount <= c.waitFrame) return false;
-			if (w is WaitForSeconds) return Time.timeAsDouble >= c.waitUntil - 1e-6;
-			if (w is AsyncOperation op) return op.isDone;
-			return true;
 		}
 
 		internal static void Stop(MonoBehaviour owner, Predicate<Coroutine> match)
 		{
 			foreach (Coroutine c in running.ToArray())
 				if (c.owner == (object)owner && match(c))
-				{
-					c.done = true;
-					running.Remove(c);
-				}
+					Finish(c);
 		}
 		internal static void StopAll(MonoBehaviour owner) { Stop(owner, c => true); }
 	}

@@ -17,11 +17,8 @@ namespace UnityEngine
 		public static void LogError(object message) { Write("Error", message); }
 		public static void LogErrorFormat(string format, params object[] args) { Write("Error", string.Format(format, args)); }
 		/// <summary>The exception's type and message, and where it was thrown.</summary>
-		public static void LogException(Exception exception)
+		public static void LogException(Exception e)
 		{
-			Exception e = exception;
-			while (e is System.Reflection.TargetInvocationException && e.InnerException != null)
-				e = e.InnerException;
 			string where = e.StackTrace == null ? "" : " (" + e.StackTrace.Split('\n')[0].Trim() + ")";
 			Write("Error", e.GetType().Name + ": " + e.Message + where);
 		}

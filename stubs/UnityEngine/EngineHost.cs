@@ -1,6 +1,5 @@
 // Stand-in for the engine's player loop: the host (example program, tests) drives frames, scene loads and resets through EngineHost.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -10,7 +9,7 @@ namespace UnityEngine
 	/// <summary>
 	/// The frame loop and object registry. Each Frame(): time moves on by FrameLength (scaled by
 	/// Time.timeScale for game time), fixed steps (FixedUpdate), Start for new scripts, Update,
-	/// coroutines, LateUpdate, end-of-frame coroutines, pending destroys, scene loads.
+	/// coroutines, LateUpdate, pending destroys, scene loads.
 	/// </summary>
 	public static class EngineHost
 	{
@@ -39,18 +38,14 @@ namespace UnityEngine
 			while (Time.NextFixedStep())
 			{
 				Time.inFixedStep = true;
-				try
-				{
-					RunStarts();
-					ForEachScript("FixedUpdate");
-				}
-				finally { Time.inFixedStep = false; }
+				RunStarts();
+				ForEachScript("FixedUpdate");
+				Time.inFixedStep = false;
 			}
 			RunStarts();
 			ForEachScript("Update");
-			CoroutineRunner.RunPhase(CoroutinePhase.Update);
+			CoroutineRunner.Run();
 			ForEachScript("LateUpdate");
-			CoroutineRunner.RunPhase(CoroutinePhase.EndOfFrame);
 			RunDestroys();
 			RunSceneLoads();
 			objects.RemoveAll(g => g.destroyed || g.scene == GameObject.TemplateScene);
@@ -64,8 +59,7 @@ namespace UnityEngine
 		/// <summary>Runs frames until this much unscaled (simulated) time has passed.</summary>
 		public static void RunSeconds(float seconds)
 		{
-			int frames = (int)Math.Ceiling(seconds / FrameLength - 1e-4);
-			Run(Math.Max(frames, 0));
+			Run((int)Math.Ceiling(seconds / FrameLength - 1e-4));
 		}
 
 		/// <summary>Runs frames until the condition holds (checked before each frame); false if maxFrames ran out first.</summary>
@@ -78,9 +72,6 @@ namespace UnityEngine
 			}
 			return condition();
 		}
-
-		/// <summary>Loads a scene at once (the host's first scene, tests), as a completed LoadLevel would.</summary>
-		public static void LoadScene(string name) { LoadSceneNow(name); }
 
 		/// <summary>Destroys every object (DontDestroyOnLoad ones too), and clears scene loads, coroutines, Resources, time and input.</summary>
 		public static void Reset()
@@ -108,7 +99,6 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Clear();
 			Random.InitState(0);
-			Application.loadedLevelName = "";
 			OpenedURLs.Clear();
 			WWW.WaitForPending();
 		}
@@ -152,13 +142,12 @@ namespace UnityEngine
 			}
 		}
 
-
-		internal static IEnumerable<Object> FindObjects(Type type, bool activeOnly)
+		/// <summary>The live components of that type on active objects.</summary>
+		internal static IEnumerable<Object> FindObjects(Type type)
 		{
 			foreach (GameObject go in objects.ToArray())
 			{
-				if (go.destroyed || go.scene == GameObject.TemplateScene || (activeOnly && !go.activeInHierarchy)) continue;
-				if (type.IsInstanceOfType(go)) { yield return go; continue; }
+				if (go.destroyed || !go.activeInHierarchy) continue;
 				foreach (Component c in go.components.ToArray())
 					if (!c.destroyed && type.IsInstanceOfType(c))
 						yield return c;
@@ -270,7 +259,7 @@ namespace UnityEngine
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb == null || !mb.started || mb.destroyed || !mb.enabled || !go.activeInHierarchy) continue;
 					MethodInfo m = FindMessage(mb.GetType(), message);
-					if (m != null) Invoke(mb, m, null);
+					if (m != null) Invoke(mb, m);
 				}
 			}
 		}
@@ -301,13 +290,9 @@ namespace UnityEngine
 				go.transform.parentTransform = null;
 				foreach (GameObject g in tree) g.destroyed = true;
 			}
-			else if (obj is Component c)
+			else
 			{
-				if (c is Transform)
-				{
-					Debug.LogError("Can't destroy Transform component of '" + c.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
-					return;
-				}
+				Component c = (Component)obj;
 				if (c.enabledCalled)
 				{
 					c.enabledCalled = false;
@@ -316,8 +301,6 @@ namespace UnityEngine
 				DestroyComponentState(c);
 				c.gameObject.components.Remove(c);
 			}
-			else
-				obj.destroyed = true;
 		}
 
 		static void DestroyComponentState(Component c)
@@ -346,18 +329,18 @@ namespace UnityEngine
 					continue;
 				}
 				pendingLoads.Remove(load);
-				LoadSceneNow(load.name);
+				LoadScene(load.name);
 				load.op.Complete();
 			}
 		}
 
-		static void LoadSceneNow(string name)
+		/// <summary>Loads a scene at once (also for the host's first scene, tests), as a completed LoadLevel does.</summary>
+		public static void LoadScene(string name)
 		{
 			foreach (GameObject root in Roots)
 				if (root.scene == GameObject.LoadedScene)
 					DestroyNow(root);
 			objects.RemoveAll(g => g.destroyed);
-			Application.loadedLevelName = name;
 
 			Type controller = TypeFinder.Find(name + "Controller", typeof(MonoBehaviour));
 			GameObject template = Resources.BuildPrefab(name, controller);
@@ -370,14 +353,7 @@ namespace UnityEngine
 			}
 			GameObject sceneRoot = (GameObject)Cloner.Instantiate(template, null, null);
 			sceneRoot.name = name;
-			try
-			{
-				SceneLoaded?.Invoke(name);
-			}
-			catch (Exception e)
-			{
-				Debug.LogException(e);
-			}
+			SceneLoaded?.Invoke(name);
 		}
 
 		// ---------------- script messages ----------------
@@ -389,7 +365,7 @@ namespace UnityEngine
 			if (!messageCache.TryGetValue(type, out Dictionary<string, MethodInfo> byName))
 				messageCache[type] = byName = new Dictionary<string, MethodInfo>();
 			if (byName.TryGetValue(name, out MethodInfo found)) return found;
-			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject) && t != typeof(Object); t = t.BaseType)
+			for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
 			{
 				found = t.GetMethod(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 				if (found != null) break;
@@ -398,22 +374,18 @@ namespace UnityEngine
 			return found;
 		}
 
-		/// <summary>Calls a script message; errors are logged, as the engine does. An IEnumerator result is started as a coroutine.</summary>
-		internal static object CallMessage(object target, string name, bool startCoroutine = true)
+		/// <summary>Calls a script message; errors are logged, as the engine does.</summary>
+		internal static object CallMessage(object target, string name)
 		{
 			MethodInfo m = FindMessage(target.GetType(), name);
-			if (m == null) return null;
-			object result = Invoke(target, m, null);
-			if (startCoroutine && result is IEnumerator routine && target is MonoBehaviour mb)
-				return mb.StartCoroutine(routine);
-			return result;
+			return m == null ? null : Invoke(target, m);
 		}
 
-		static object Invoke(object target, MethodInfo m, object[] args)
+		static object Invoke(object target, MethodInfo m)
 		{
 			try
 			{
-				return m.Invoke(target, args);
+				return m.Invoke(target, null);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -437,7 +409,6 @@ namespace UnityEngine
 
 		internal static Type Find(string name, Type baseType)
 		{
-			if (string.IsNullOrEmpty(name)) return null;
 			string key = name + "|" + baseType.FullName;
 			if (cache.TryGetValue(key, out Type found)) return found;
 			found = Search(name, baseType);
@@ -455,12 +426,9 @@ namespace UnityEngine
 			Type other = null;
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
-				Type[] types;
-				try { types = a.GetTypes(); }
-				catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-				foreach (Type t in types)
+				foreach (Type t in a.GetTypes())
 				{
-					if (t.Name != name || t.IsGenericTypeDefinition || t.IsAbstract || !baseType.IsAssignableFrom(t)) continue;
+					if (t.Name != name || t.IsAbstract || !baseType.IsAssignableFrom(t)) continue;
 					if (t.Namespace == null) return t;
 					other = other ?? t;
 				}
@@ -468,7 +436,7 @@ namespace UnityEngine
 			return other;
 		}
 
-		/// <summary>The game's assembly may not be loaded yet when only the engine has been used; load what the loaded assemblies reference.</summary>
+		/// <summary>The game's assembly may not be loaded yet when only the engine has been used; load what the loaded assemblies (the host's) reference.</summary>
 		static void LoadReferences()
 		{
 			referencesLoaded = true;
@@ -479,14 +447,6 @@ namespace UnityEngine
 				{
 					try { Assembly.Load(n); } catch (Exception) { }
 				}
-			}
-			// A host that names no game type has no reference to the game's assembly: load the program folder's own assemblies.
-			HashSet<string> loaded = new HashSet<string>(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name));
-			foreach (string file in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
-			{
-				string name = System.IO.Path.GetFileNameWithoutExtension(file);
-				if (loaded.Contains(name) || name.StartsWith("System.") || name.StartsWith("Microsoft.")) continue;
-				try { Assembly.Load(new AssemblyName(name)); } catch (Exception) { }
 			}
 			cache.Clear();
 		}

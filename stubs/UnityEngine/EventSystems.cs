@@ -7,15 +7,16 @@ namespace UnityEngine.EventSystems
 	[RequireComponent(typeof(RectTransform))]
 	public class UIBehaviour : MonoBehaviour { }
 
+	/// <summary>The raycast finds nothing wherever it is, so the position is not kept.</summary>
 	public class PointerEventData
 	{
 		public PointerEventData(EventSystem eventSystem) { }
-		public Vector2 position { get; set; }
+		public Vector2 position { set { } }
 	}
 
 	public struct RaycastResult
 	{
-		public GameObject gameObject { get; set; }
+		public GameObject gameObject { get; }
 	}
 
 	public class EventSystem : UIBehaviour

@@ -1,6 +1,7 @@
 // Stand-in for the engine's GameObject: components, active state, tags, layers, lookups by name and tag.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -12,7 +13,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		Transform ownTransform;
 		bool active = true;
-		string objectTag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, LoadedScene) { }
@@ -30,8 +30,8 @@ namespace UnityEngine
 		public Transform transform { get { return ownTransform; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
-		public string tag { get { return objectTag; } set { objectTag = value ?? "Untagged"; } }
-		public bool CompareTag(string tag) { return objectTag == tag; }
+		public string tag { get; set; } = "Untagged";
+		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy
@@ -74,11 +74,6 @@ namespace UnityEngine
 				if (componentType == typeof(RectTransform) && !(ownTransform is RectTransform))
 					Transform.ConvertToRect(this);
 				return ownTransform;
-			}
-			if (componentType.IsAbstract || !typeof(Component).IsAssignableFrom(componentType))
-			{
-				Debug.LogError("Cannot add component of type " + componentType.Name);
-				return null;
 			}
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				if (GetComponent(rc.type) == null)
@@ -156,21 +151,12 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		static T[] Cast<T>(Component[] components)
-		{
-			T[] result = new T[components.Length];
-			for (int i = 0; i < components.Length; i++)
-				result[i] = (T)(object)components[i];
-			return result;
-		}
+		static T[] Cast<T>(Component[] components) { return Array.ConvertAll(components, c => (T)(object)c); }
 
 		// ---- lookups ----
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in EngineHost.AllActiveBreadthFirst())
-				if (go.CompareTag(tag)) found.Add(go);
-			return found.ToArray();
+			return EngineHost.AllActiveBreadthFirst().Where(go => go.CompareTag(tag)).ToArray();
 		}
 	}
 }

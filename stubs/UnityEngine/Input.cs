@@ -1,12 +1,9 @@
-// Stand-in for the engine's Input: the touch and mouse state that the host sets for coming frames (Input.SetTouch, HoldTouch, ReleaseTouch).
+// Stand-in for the engine's Input: the touch and mouse state that the host sets for coming frames (Input.SetTouch).
 namespace UnityEngine
 {
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-
 	public struct Touch
 	{
-		public Vector2 position { get; set; }
-		public TouchPhase phase { get; set; }
+		public Vector2 position;
 	}
 
 	/// <summary>
@@ -15,74 +12,43 @@ namespace UnityEngine
 	/// </summary>
 	public static class Input
 	{
-		// What the host asked for, applied at the start of the next frame.
-		static bool pendingTap, pendingHold, pendingRelease;
+		// The tap the host asked for, begun at the start of the next frame.
+		static bool pendingTap;
 		static Vector2 pendingPosition;
 
-		// State for the current frame.
-		static bool touching, endsNextFrame, hasTouch;
+		// The current touch: 2 in the frame it begins (the button is down), 1 in the frame it ends, then 0.
+		static int touchFrames;
 		static Touch current;
-		static Vector3 mouse;
 
-		public static int touchCount { get { return hasTouch ? 1 : 0; } }
-		public static Touch GetTouch(int index)
-		{
-			if (!hasTouch || index != 0) throw new System.ArgumentException("Index out of bounds.");
-			return current;
-		}
-		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool GetMouseButton(int button) { return button == 0 && hasTouch && current.phase != TouchPhase.Ended; }
+		public static int touchCount { get { return touchFrames > 0 ? 1 : 0; } }
+		public static Touch GetTouch(int index) { return current; }
+		/// <summary>Where the last touch was.</summary>
+		public static Vector3 mousePosition { get { return current.position; } }
+		public static bool GetMouseButton(int button) { return button == 0 && touchFrames == 2; }
 
 		// ---- host side ----
 		/// <summary>A tap: the touch begins (and the left mouse button goes down) in the next frame and ends in the frame after.</summary>
-		public static void SetTouch(Vector2 screenPosition) { pendingTap = true; pendingHold = pendingRelease = false; pendingPosition = screenPosition; }
-		/// <summary>Puts the finger down from the next frame, or moves it while held, until ReleaseTouch.</summary>
-		public static void HoldTouch(Vector2 screenPosition) { pendingHold = true; pendingTap = pendingRelease = false; pendingPosition = screenPosition; }
-		/// <summary>Lifts a held finger: the touch ends in the next frame.</summary>
-		public static void ReleaseTouch() { pendingRelease = true; pendingHold = false; }
+		public static void SetTouch(Vector2 screenPosition) { pendingTap = true; pendingPosition = screenPosition; }
 
 		internal static void Clear()
 		{
-			pendingTap = pendingHold = pendingRelease = false;
-			touching = endsNextFrame = hasTouch = false;
+			pendingTap = false;
+			touchFrames = 0;
 			current = new Touch();
-			mouse = Vector3.zero;
 		}
 
 		internal static void BeginFrame()
 		{
-			if (touching && (endsNextFrame || pendingRelease || pendingTap))
+			if (touchFrames == 2)
+				touchFrames = 1;
+			else if (pendingTap)
 			{
-				// The touch that was down ends now; a new tap begins in the frame after.
-				Set(TouchPhase.Ended, current.position);
-				touching = endsNextFrame = pendingRelease = false;
-				return;
-			}
-			pendingRelease = false;
-			if (pendingTap || pendingHold)
-			{
-				if (!touching)
-				{
-					Set(TouchPhase.Began, pendingPosition);
-					touching = true;
-					endsNextFrame = pendingTap;
-				}
-				else
-					Set(pendingPosition == current.position ? TouchPhase.Stationary : TouchPhase.Moved, pendingPosition);
+				current = new Touch { position = pendingPosition };
+				touchFrames = 2;
 				pendingTap = false;
-				return;
 			}
-			if (touching)
-				Set(TouchPhase.Stationary, current.position);
 			else
-				hasTouch = false;
-		}
-
-		static void Set(TouchPhase phase, Vector2 position)
-		{
-			current = new Touch { position = position, phase = phase };
-			hasTouch = true;
-			mouse = position;
+				touchFrames = 0;
 		}
 	}
 }

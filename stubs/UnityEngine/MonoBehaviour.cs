@@ -16,14 +16,9 @@ namespace UnityEngine
 			EngineHost.CallMessage(this, "OnDestroy");
 		}
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return CoroutineRunner.Start(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName)
-		{
-			IEnumerator routine = EngineHost.CallMessage(this, methodName, false) as IEnumerator;
-			return routine == null ? null : CoroutineRunner.Start(this, routine, methodName);
-		}
+		public Coroutine StartCoroutine(IEnumerator routine) { return CoroutineRunner.Start(this, routine); }
+		public Coroutine StartCoroutine(string methodName) { return CoroutineRunner.Start(this, EngineHost.CallMessage(this, methodName) as IEnumerator); }
 		public void StopCoroutine(IEnumerator routine) { CoroutineRunner.Stop(this, c => c.routine == routine); }
-		public void StopCoroutine(Coroutine routine) { CoroutineRunner.Stop(this, c => c == routine); }
 		public void StopAllCoroutines() { CoroutineRunner.StopAll(this); }
 	}
 }

@@ -33,8 +33,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (IsNull(go) || go.scene == GameObject.TemplateScene) return;
+			GameObject go = (GameObject)target;
 			if (go.transform.parent != null)
 			{
 				Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
@@ -43,13 +42,13 @@ namespace UnityEngine
 			go.SetScene(GameObject.KeptScene);
 		}
 
-		/// <summary>A live copy of a GameObject (or of a component's GameObject) with its children and the serialized field values of its components.</summary>
+		/// <summary>A live copy of a GameObject with its children and the serialized field values of its components.</summary>
 		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, position, rotation); }
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (Object o in EngineHost.FindObjects(typeof(T), true))
+			foreach (Object o in EngineHost.FindObjects(typeof(T)))
 				return (T)o;
 			return null;
 		}

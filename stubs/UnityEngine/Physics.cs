@@ -1,11 +1,7 @@
-// Stand-in for the engine's physics queries: colliders are boxes (3D) or polygons/boxes in the x-y plane (2D); Physics.Raycast and Physics2D.OverlapPoint test them. No simulation runs.
+// Stand-in for the engine's physics queries: colliders are boxes the size of their object's scale (3D, or in the x-y plane for 2D); Physics.Raycast and Physics2D.OverlapPoint test them. No simulation runs.
 namespace UnityEngine
 {
-	/// <summary>A box the size of the object's scale.</summary>
-	public class Collider : Component
-	{
-		internal Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-	}
+	public class Collider : Component { }
 
 	public struct RaycastHit
 	{
@@ -20,21 +16,21 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float best = float.PositiveInfinity;
-			foreach (Object o in EngineHost.FindObjects(typeof(Collider), true))
+			foreach (Object o in EngineHost.FindObjects(typeof(Collider)))
 			{
 				Collider c = (Collider)o;
 				if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-				if (!Intersect(ray, c.bounds, out float d) || d > maxDistance || d >= best) continue;
+				Vector3 p = c.transform.position, half = c.transform.lossyScale * 0.5f;
+				if (!Intersect(ray, p - half, p + half, out float d) || d > maxDistance || d >= best) continue;
 				best = d;
 				hitInfo = new RaycastHit { point = ray.GetPoint(d), collider = c };
 			}
 			return hitInfo.collider != null;
 		}
 
-		static bool Intersect(Ray ray, Bounds b, out float distance)
+		static bool Intersect(Ray ray, Vector3 min, Vector3 max, out float distance)
 		{
 			float tmin = 0f, tmax = float.PositiveInfinity;
-			Vector3 min = b.min, max = b.max;
 			distance = 0f;
 			for (int i = 0; i < 3; i++)
 			{
@@ -55,42 +51,21 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A box the size of the object's scale, in the x-y plane.</summary>
-	public class Collider2D : Behaviour
-	{
-		internal virtual bool OverlapPoint(Vector2 point)
-		{
-			Vector3 p = transform.position, s = transform.lossyScale;
-			return Mathf.Abs(point.x - p.x) <= Mathf.Abs(s.x) / 2f && Mathf.Abs(point.y - p.y) <= Mathf.Abs(s.y) / 2f;
-		}
-	}
+	public class Collider2D : Behaviour { }
 
-	/// <summary>A unit square around the object (in its own space) unless its points are set.</summary>
-	public sealed class PolygonCollider2D : Collider2D
-	{
-		public Vector2[] points = { new Vector2(-0.5f, -0.5f), new Vector2(-0.5f, 0.5f), new Vector2(0.5f, 0.5f), new Vector2(0.5f, -0.5f) };
-		internal override bool OverlapPoint(Vector2 point)
-		{
-			Vector2 p = transform.InverseTransformPoint(point);
-			bool inside = false;
-			for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
-			{
-				Vector2 a = points[i], b = points[j];
-				if ((a.y > p.y) != (b.y > p.y) && p.x < (b.x - a.x) * (p.y - a.y) / (b.y - a.y) + a.x) inside = !inside;
-			}
-			return inside;
-		}
-	}
+	/// <summary>The shape is not read from the sprite: a box like every collider here.</summary>
+	public sealed class PolygonCollider2D : Collider2D { }
 
 	public static class Physics2D
 	{
-		/// <summary>The first enabled 2D collider on the mask's layers that contains the point.</summary>
+		/// <summary>The first enabled 2D collider on the mask's layers whose box contains the point.</summary>
 		public static Collider2D OverlapPoint(Vector2 point, int layerMask)
 		{
-			foreach (Object o in EngineHost.FindObjects(typeof(Collider2D), true))
+			foreach (Object o in EngineHost.FindObjects(typeof(Collider2D)))
 			{
 				Collider2D c = (Collider2D)o;
-				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(point)) return c;
+				Vector3 p = c.transform.position, s = c.transform.lossyScale;
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && Mathf.Abs(point.x - p.x) <= Mathf.Abs(s.x) / 2f && Mathf.Abs(point.y - p.y) <= Mathf.Abs(s.y) / 2f) return c;
 			}
 			return null;
 		}

@@ -1,12 +1,8 @@
-// Stand-in for the engine's rendering types: Camera (perspective or orthographic mapping between world, viewport and screen), Renderer/SpriteRenderer/TrailRenderer, Material, Sprite, CanvasGroup. Nothing is drawn.
-using System.Collections.Generic;
-
+// Stand-in for the engine's rendering types: Camera (perspective mapping between world, viewport and screen), Renderer/SpriteRenderer/TrailRenderer, Material, Sprite, CanvasGroup. Nothing is drawn.
 namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		public bool orthographic;
-		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		const float NearClipPlane = 0.3f;
 
@@ -16,7 +12,7 @@ namespace UnityEngine
 			get
 			{
 				Camera any = null;
-				foreach (Object o in EngineHost.FindObjects(typeof(Camera), true))
+				foreach (Object o in EngineHost.FindObjects(typeof(Camera)))
 				{
 					Camera c = (Camera)o;
 					if (!c.enabled) continue;
@@ -31,35 +27,30 @@ namespace UnityEngine
 		/// <summary>Half the visible height at a distance in front of the camera (the camera looks along +z).</summary>
 		float HalfHeight(float distance)
 		{
-			return orthographic ? orthographicSize : Mathf.Max(distance, 1e-4f) * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
+			return Mathf.Max(distance, 1e-4f) * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
 		}
 
-		public Vector3 ViewportToWorldPoint(Vector3 v)
-		{
-			Vector3 c = transform.position;
-			float h = HalfHeight(v.z);
-			return new Vector3(c.x + (v.x - 0.5f) * 2f * h * aspect, c.y + (v.y - 0.5f) * 2f * h, c.z + v.z);
-		}
 		public Vector3 WorldToViewportPoint(Vector3 w)
 		{
 			Vector3 c = transform.position;
 			float d = w.z - c.z, h = HalfHeight(d);
 			return new Vector3((w.x - c.x) / (2f * h * aspect) + 0.5f, (w.y - c.y) / (2f * h) + 0.5f, d);
 		}
-		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
-		public Vector3 WorldToScreenPoint(Vector3 w) { Vector3 v = WorldToViewportPoint(w); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
+		/// <summary>From the camera through the point on the near plane under the screen point.</summary>
 		public Ray ScreenPointToRay(Vector3 s)
 		{
-			Vector3 near = ScreenToWorldPoint(new Vector3(s.x, s.y, NearClipPlane));
-			return orthographic ? new Ray(near, transform.forward) : new Ray(transform.position, near - transform.position);
+			Vector3 c = transform.position;
+			float h = HalfHeight(NearClipPlane);
+			Vector3 near = new Vector3(c.x + (s.x / Screen.width - 0.5f) * 2f * h * aspect, c.y + (s.y / Screen.height - 0.5f) * 2f * h, c.z + NearClipPlane);
+			return new Ray(c, near - c);
 		}
 	}
 
+	/// <summary>Takes the values it is given; nothing reads them.</summary>
 	public class Material : Object
 	{
-		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
-		public void SetColor(string name, Color value) { properties[name] = value; }
-		public void SetFloat(string name, float value) { properties[name] = value; }
+		public void SetColor(string name, Color value) { }
+		public void SetFloat(string name, float value) { }
 	}
 
 	public class Sprite : Object { }
@@ -67,9 +58,10 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material instance;
-		public bool enabled { get; set; } = true;
+		/// <summary>Nothing is drawn, so nothing reads it.</summary>
+		public bool enabled { set { } }
 		/// <summary>This renderer's own material (made on first use).</summary>
-		public Material material { get { return instance ?? (instance = new Material { name = name + " (Instance)" }); } set { instance = value; } }
+		public Material material { get { return instance ?? (instance = new Material { name = name + " (Instance)" }); } }
 	}
 
 	public sealed class SpriteRenderer : Renderer

@@ -11,7 +11,7 @@ namespace UnityEngine
 	/// <summary>
 	/// Resources.Load(name[, type]):
 	/// <list type="bullet">
-	/// <item>name.asset.json: a ScriptableObject, its class named name (or "$type"), fields filled by name.</item>
+	/// <item>name.asset.json: a ScriptableObject, its class named name, fields filled by name.</item>
 	/// <item>name.txt/.json/.bytes: a TextAsset.</item>
 	/// <item>name.prefab.json: a prefab {"components":[...], "children":{"child":{...}}, "fields":{"Type.field": value}, "tag": "...",
 	/// "clicks":{"object": "Method"}}; "clicks" wires the Button on the named object (added where missing) to the root's script method.</item>
@@ -26,6 +26,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 		static readonly string[] textExtensions = { ".txt", ".json", ".bytes" };
 		const int MaxFillDepth = 5;
+		const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
 		internal static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
@@ -33,33 +34,22 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (string.IsNullOrEmpty(path)) return null;
-			Type type = systemTypeInstance ?? typeof(Object);
-			string kind;
-			string file = Locate(path, type, out kind);
+			string file = Locate(path, systemTypeInstance, out string kind);
 			string key = path + "|" + kind;
-			if (cache.TryGetValue(key, out Object cached) && !Object.IsNull(cached))
-				return Adapt(cached, type);
-			Object loaded = LoadKind(path, file, kind, type);
-			cache[key] = loaded;
-			return Adapt(loaded, type);
+			if (!cache.TryGetValue(key, out Object loaded))
+				cache[key] = loaded = LoadKind(Path.GetFileName(path), file, kind, systemTypeInstance);
+			return loaded;
 		}
 		internal static void ClearCache()
 		{
 			foreach (Object o in cache.Values)
-				if (o is GameObject go && go.scene == GameObject.TemplateScene)
+				if (o is GameObject go)
 					foreach (Transform t in go.transform.SelfAndDescendants())
 					{
 						t.gameObject.destroyed = true;
 						foreach (Component c in t.gameObject.components) c.destroyed = true;
 					}
 			cache.Clear();
-		}
-
-		static Object Adapt(Object loaded, Type type)
-		{
-			if (loaded is GameObject go && typeof(Component).IsAssignableFrom(type))
-				return go.GetComponent(type);
-			return loaded != null && type.IsInstanceOfType(loaded) ? loaded : null;
 		}
 
 		static string Locate(string path, Type type, out string kind)
@@ -78,146 +68,56 @@ namespace UnityEngine
 						kind = "text";
 						return basePath + ext;
 					}
-			if (typeof(ScriptableObject).IsAssignableFrom(type) || type == typeof(TextAsset))
-			{
-				kind = "none";
-				return null;
-			}
-			if (any || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
-			{
-				kind = "prefab";
-				return File.Exists(basePath + ".prefab.json") ? basePath + ".prefab.json" : null;
-			}
-			kind = "art:" + type.FullName;
+			kind = any ? "prefab" : "art:" + type.FullName;
 			return null;
 		}
 
-		static Object LoadKind(string path, string file, string kind, Type type)
+		static Object LoadKind(string leaf, string file, string kind, Type type)
 		{
-			string leaf = Path.GetFileName(path);
 			switch (kind)
 			{
 				case "asset":
 					return LoadAsset(leaf, File.ReadAllText(file));
 				case "text":
 					return new TextAsset(File.ReadAllText(file)) { name = leaf };
-				case "none":
-					return null;
 				case "prefab":
-					if (file != null)
-						return BuildPrefab(leaf, null, file);
-					// A name with an extension names a file; there is none.
-					if (leaf.Contains(".")) return null;
 					// A ScriptableObject class of that name without its asset file: nothing to load.
-					if (type == typeof(Object) && TypeFinder.Find(leaf, typeof(ScriptableObject)) != null) return null;
-					return BuildPrefab(leaf, MainScript(leaf), null);
+					if (TypeFinder.Find(leaf, typeof(ScriptableObject)) != null) return null;
+					return BuildPrefab(leaf, TypeFinder.Find(leaf, typeof(MonoBehaviour)) ?? TypeFinder.Find(leaf + "Controller", typeof(MonoBehaviour)));
 				default:
-					if (type.IsAbstract) return null;
 					Object art = (Object)Activator.CreateInstance(type, true);
 					art.name = leaf;
 					return art;
 			}
 		}
 
-		static Type MainScript(string name)
-		{
-			return TypeFinder.Find(name, typeof(MonoBehaviour)) ?? TypeFinder.Find(name + "Controller", typeof(MonoBehaviour));
-		}
-
 		// ---------------- ScriptableObject assets ----------------
 		static Object LoadAsset(string name, string json)
 		{
-			using (JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip }))
-			{
-				JsonElement root = doc.RootElement;
-				string typeName = root.TryGetProperty("$type", out JsonElement t) ? t.GetString() : name;
-				Type type = TypeFinder.Find(typeName, typeof(ScriptableObject));
-				if (type == null)
+			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(TypeFinder.Find(name, typeof(ScriptableObject)), true);
+			so.name = name;
+			using (JsonDocument doc = JsonDocument.Parse(json))
+				foreach (JsonProperty p in doc.RootElement.EnumerateObject())
 				{
-					Debug.LogError("Resources: no ScriptableObject class named " + typeName + " for " + name + ".asset.json");
-					return null;
+					FieldInfo f = so.GetType().GetField(p.Name, InstanceFields);
+					f.SetValue(so, ConvertJson(p.Value, f.FieldType, null));
 				}
-				ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-				so.name = name;
-				ApplyFields(so, root, null);
-				Cloner.FillNulls(so);
-				EngineHost.CallMessage(so, "Awake");
-				EngineHost.CallMessage(so, "OnEnable");
-				return so;
-			}
+			Cloner.FillNulls(so);
+			return so;
 		}
 
-		static void ApplyFields(object target, JsonElement obj, GameObject prefabRoot)
-		{
-			foreach (JsonProperty p in obj.EnumerateObject())
-			{
-				if (p.Name == "$type") continue;
-				FieldInfo f = FindField(target.GetType(), p.Name);
-				if (f == null)
-				{
-					PropertyInfo prop = target.GetType().GetProperty(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase);
-					if (prop != null && prop.CanWrite) prop.SetValue(target, ConvertJson(p.Value, prop.PropertyType, prefabRoot));
-					else Debug.LogWarning("Resources: " + target.GetType().Name + " has no field " + p.Name);
-					continue;
-				}
-				try
-				{
-					f.SetValue(target, ConvertJson(p.Value, f.FieldType, prefabRoot));
-				}
-				catch (Exception e)
-				{
-					Debug.LogError("Resources: cannot read " + target.GetType().Name + "." + p.Name + ": " + e.Message);
-				}
-			}
-		}
-
-		static FieldInfo FindField(Type type, string name)
-		{
-			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (f != null) return f;
-			}
-			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase)) return f;
-			return null;
-		}
-
-		[ThreadStatic] static GameObject convertingPrefab;
+		static GameObject convertingPrefab;
 
 		static object ConvertJson(JsonElement value, Type type, GameObject prefabRoot)
 		{
 			GameObject saved = convertingPrefab;
 			convertingPrefab = prefabRoot;
-			try
-			{
-				return JsonSerializer.Deserialize(value.GetRawText(), type, JsonOptions);
-			}
-			finally { convertingPrefab = saved; }
+			object result = value.Deserialize(type, JsonOptions);
+			convertingPrefab = saved;
+			return result;
 		}
 
-		static JsonSerializerOptions jsonOptions;
-		static JsonSerializerOptions JsonOptions
-		{
-			get
-			{
-				if (jsonOptions == null)
-				{
-					jsonOptions = new JsonSerializerOptions
-					{
-						IncludeFields = true,
-						PropertyNameCaseInsensitive = true,
-						AllowTrailingCommas = true,
-						ReadCommentHandling = JsonCommentHandling.Skip,
-						NumberHandling = JsonNumberHandling.AllowReadingFromString,
-					};
-					jsonOptions.Converters.Add(new JsonStringEnumConverter());
-					jsonOptions.Converters.Add(new ObjectReferenceConverterFactory());
-				}
-				return jsonOptions;
-			}
-		}
+		static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Converters = { new ObjectReferenceConverterFactory() } };
 
 		/// <summary>An engine object in JSON is a name: a child of the prefab being built, else a resource.</summary>
 		class ObjectReferenceConverterFactory : JsonConverterFactory
@@ -232,29 +132,12 @@ namespace UnityEngine
 		{
 			public override T Read(ref Utf8JsonReader reader, Type t, JsonSerializerOptions o)
 			{
-				if (reader.TokenType == JsonTokenType.Null) return null;
-				if (reader.TokenType != JsonTokenType.String)
-				{
-					reader.Skip();
-					return null;
-				}
 				string name = reader.GetString();
-				if (convertingPrefab != null)
-				{
-					Transform found = FindDescendant(convertingPrefab.transform, name);
-					if (found != null)
-					{
-						if (t == typeof(GameObject)) return found.gameObject as T;
-						if (found.gameObject.GetComponent(t) is T c) return c;
-					}
-				}
+				Transform found = convertingPrefab == null ? null : FindDescendant(convertingPrefab.transform, name);
+				if (found != null && found.gameObject.GetComponent(t) is T c) return c;
 				return Load(name, t) as T;
 			}
-			public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions o)
-			{
-				if (value == null) writer.WriteNullValue();
-				else writer.WriteStringValue(value.name);
-			}
+			public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions o) { writer.WriteStringValue(value?.name); }
 		}
 
 		static Transform FindDescendant(Transform t, string name)
@@ -267,19 +150,15 @@ namespace UnityEngine
 		}
 
 		// ---------------- prefabs ----------------
-		/// <summary>Builds a prefab template: from name.prefab.json when it exists, else the default from mainType.</summary>
-		internal static GameObject BuildPrefab(string name, Type mainType, string specFile = null)
+		/// <summary>Builds a prefab template: the default from mainType, with what name.prefab.json adds when it exists.</summary>
+		internal static GameObject BuildPrefab(string name, Type mainType)
 		{
-			if (specFile == null)
-			{
-				string candidate = Path.Combine(Folder, name + ".prefab.json");
-				if (File.Exists(candidate)) specFile = candidate;
-			}
-			if (specFile == null)
+			string specFile = Path.Combine(Folder, name + ".prefab.json");
+			if (!File.Exists(specFile))
 				return BuildNode(name, null, mainType, null, 0);
-			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(specFile), new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip }))
+			using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(specFile)))
 			{
-				GameObject root = BuildNode(name, doc.RootElement, mainType ?? MainScript(name), null, 0);
+				GameObject root = BuildNode(name, doc.RootElement, mainType, null, 0);
 				ApplySpecFields(root, doc.RootElement, root);
 				if (doc.RootElement.TryGetProperty("clicks", out JsonElement clicks))
 					foreach (JsonProperty click in clicks.EnumerateObject())
@@ -299,7 +178,6 @@ namespace UnityEngine
 					button.onClick.persistentCalls.Add(new KeyValuePair<Object, string>(c, method));
 					return;
 				}
-			Debug.LogError("Resources: prefab " + root.name + " has no method " + method + " for " + objectName);
 		}
 
 		static GameObject BuildNode(string name, JsonElement? spec, Type mainType, GameObject parent, int depth)
@@ -310,45 +188,28 @@ namespace UnityEngine
 				go.transform.parentTransform = parent.transform;
 				parent.transform.children.Add(go.transform);
 			}
-			if (mainType != null && typeof(Component).IsAssignableFrom(mainType))
-				AddConcrete(go, mainType);
-			if (spec.HasValue && spec.Value.ValueKind == JsonValueKind.Object)
+			if (mainType != null)
+				go.AddComponent(mainType);
+			HashSet<string> given = new HashSet<string>();
+			if (spec.HasValue)
 			{
 				JsonElement s = spec.Value;
 				if (s.TryGetProperty("components", out JsonElement comps))
 					foreach (JsonElement c in comps.EnumerateArray())
 					{
 						Type ct = TypeFinder.Find(c.GetString(), typeof(Component));
-						if (ct == null) Debug.LogError("Resources: no component class named " + c.GetString() + " for prefab " + name);
-						else if (go.GetComponent(ct) == null || ct == typeof(RectTransform)) AddConcrete(go, ct);
+						if (go.GetComponent(ct) == null) go.AddComponent(ct);
 					}
 				if (s.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
 				if (s.TryGetProperty("children", out JsonElement children))
 					foreach (JsonProperty child in children.EnumerateObject())
 						BuildNode(child.Name, child.Value, null, go, depth + 1);
+				if (s.TryGetProperty("fields", out JsonElement fields))
+					foreach (JsonProperty p in fields.EnumerateObject())
+						given.Add(p.Name.Substring(p.Name.LastIndexOf('.') + 1));
 			}
-			HashSet<string> given = new HashSet<string>();
-			if (spec.HasValue && spec.Value.ValueKind == JsonValueKind.Object && spec.Value.TryGetProperty("fields", out JsonElement fields))
-				foreach (JsonProperty p in fields.EnumerateObject())
-					given.Add(p.Name.Substring(p.Name.LastIndexOf('.') + 1));
 			FillComponentFields(go, depth, given);
 			return go;
-		}
-
-		/// <summary>The component added for a field of an abstract engine type.</summary>
-		static readonly Dictionary<Type, Type> concrete = new Dictionary<Type, Type>
-		{
-			{ typeof(Renderer), typeof(SpriteRenderer) },
-			{ typeof(UI.Graphic), typeof(UI.Image) },
-			{ typeof(UI.MaskableGraphic), typeof(UI.Image) },
-			{ typeof(TMPro.TMP_Text), typeof(TMPro.TextMeshProUGUI) },
-		};
-
-		static Component AddConcrete(GameObject go, Type type)
-		{
-			if (concrete.TryGetValue(type, out Type c)) type = c;
-			if (type.IsAbstract || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
-			return go.AddComponent(type);
 		}
 
 		/// <summary>Fills each null serialized GameObject/Component field of the object's game scripts.</summary>
@@ -361,9 +222,8 @@ namespace UnityEngine
 				{
 					Type ft = f.FieldType;
 					if ((ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) || given.Contains(f.Name)) continue;
-					if (!Object.IsNull(f.GetValue(c) as Object)) continue;
-					object value = ReferenceFor(go, f.Name, ft, depth);
-					if (value != null) f.SetValue(c, value);
+					if (Object.IsNull(f.GetValue(c) as Object))
+						f.SetValue(c, ReferenceFor(go, f.Name, ft, depth));
 				}
 				Cloner.FillNulls(c);
 			}
@@ -376,7 +236,7 @@ namespace UnityEngine
 			{
 				if (ft == typeof(GameObject)) return named.gameObject;
 				if (ft == typeof(Transform)) return named;
-				return named.gameObject.GetComponent(ft) ?? AddConcrete(named.gameObject, ft);
+				return named.gameObject.GetComponent(ft) ?? (ft.IsAbstract ? null : named.gameObject.AddComponent(ft));
 			}
 			if (ft != typeof(GameObject) && ft != typeof(Transform) && ft != typeof(RectTransform))
 			{
@@ -388,11 +248,8 @@ namespace UnityEngine
 					if (existing != null) return existing;
 				}
 			}
-			if (depth >= MaxFillDepth) return null;
-			Type main = ft == typeof(GameObject) || ft == typeof(Transform) ? null : ft;
-			if (main != null && concrete.TryGetValue(main, out Type c)) main = c;
-			if (main != null && (main.IsAbstract || main == typeof(Component) || main == typeof(Behaviour) || main == typeof(MonoBehaviour))) return null;
-			GameObject child = BuildNode(fieldName, null, main, go, depth + 1);
+			if (depth >= MaxFillDepth || ft.IsAbstract) return null;
+			GameObject child = BuildNode(fieldName, null, ft == typeof(GameObject) || ft == typeof(Transform) ? null : ft, go, depth + 1);
 			if (ft == typeof(GameObject)) return child;
 			if (ft == typeof(Transform)) return child.transform;
 			return child.GetComponent(ft);
@@ -400,47 +257,26 @@ namespace UnityEngine
 
 		static IEnumerable<FieldInfo> SerializedFields(Type type)
 		{
-			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsInitOnly && f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsDefined(typeof(HideInInspector), false))
+			for (Type t = type; t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public))
+					if (!f.IsInitOnly && !f.IsDefined(typeof(HideInInspector), false))
 						yield return f;
 		}
 
 		/// <summary>"fields": {"Type.field": value} on each node of a prefab spec, applied once the whole prefab exists.</summary>
 		static void ApplySpecFields(GameObject go, JsonElement spec, GameObject root)
 		{
-			if (spec.ValueKind != JsonValueKind.Object) return;
 			if (spec.TryGetProperty("fields", out JsonElement fields))
-			{
 				foreach (JsonProperty p in fields.EnumerateObject())
 				{
 					int dot = p.Name.LastIndexOf('.');
-					string typeName = dot < 0 ? null : p.Name.Substring(0, dot), fieldName = p.Name.Substring(dot + 1);
-					Component target = null;
-					foreach (Component c in go.components)
-						if (typeName == null ? FindField(c.GetType(), fieldName) != null : c.GetType().Name == typeName) { target = c; break; }
-					FieldInfo f = target == null ? null : FindField(target.GetType(), fieldName);
-					if (f == null)
-					{
-						Debug.LogError("Resources: prefab " + root.name + " has no field " + p.Name + " on " + go.name);
-						continue;
-					}
-					try
-					{
-						f.SetValue(target, ConvertJson(p.Value, f.FieldType, root));
-					}
-					catch (Exception e)
-					{
-						Debug.LogError("Resources: cannot read " + p.Name + " of prefab " + root.name + ": " + e.Message);
-					}
+					Component target = go.components.Find(c => c.GetType().Name == p.Name.Substring(0, dot));
+					FieldInfo f = target.GetType().GetField(p.Name.Substring(dot + 1), InstanceFields);
+					f.SetValue(target, ConvertJson(p.Value, f.FieldType, root));
 				}
-			}
 			if (spec.TryGetProperty("children", out JsonElement children))
 				foreach (JsonProperty child in children.EnumerateObject())
-				{
-					Transform t = go.transform.Find(child.Name);
-					if (t != null) ApplySpecFields(t.gameObject, child.Value, root);
-				}
+					ApplySpecFields(go.transform.Find(child.Name).gameObject, child.Value, root);
 		}
 	}
 

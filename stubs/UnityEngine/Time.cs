@@ -5,7 +5,7 @@ namespace UnityEngine
 	{
 		internal static double scaledTime, unscaled, fixedTimeD;
 		internal static bool inFixedStep;
-		static float delta, scale = 1f;
+		static float delta;
 
 		public static float time { get { return (float)timeAsDouble; } }
 		internal static double timeAsDouble { get { return inFixedStep ? fixedTimeD : scaledTime; } }
@@ -16,21 +16,13 @@ namespace UnityEngine
 		public static float fixedTime { get { return (float)fixedTimeD; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
-		public static float timeScale
-		{
-			get { return scale; }
-			set
-			{
-				if (value < 0f) { Debug.LogError("Time.timeScale is out of range. Needs to be between 0 and 100."); return; }
-				scale = value;
-			}
-		}
+		public static float timeScale { get; set; } = 1f;
 
 		internal static void BeginFrame(float frameLength)
 		{
 			frameCount++;
 			unscaled += frameLength;
-			delta = frameLength * scale;
+			delta = frameLength * timeScale;
 			scaledTime += delta;
 		}
 
@@ -46,7 +38,7 @@ namespace UnityEngine
 		{
 			scaledTime = unscaled = fixedTimeD = 0;
 			delta = 0;
-			scale = 1f;
+			timeScale = 1f;
 			fixedDeltaTime = 0.02f;
 			frameCount = 0;
 			inFixedStep = false;

@@ -1,5 +1,4 @@
-// Stand-in for the engine's UnityEngine.UI: Graphic, Image, Text, Button (onClick), Outline; and RectOffset. They hold their values; nothing is laid out or drawn.
-using System;
+// Stand-in for the engine's UnityEngine.UI: Graphic, Image, Text, Button (onClick), Outline; and RectOffset. They hold the values the game reads back; nothing is laid out or drawn.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -25,10 +24,10 @@ namespace UnityEngine.UI
 		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 	}
 
+	/// <summary>Nothing reads its text back.</summary>
 	public class Text : MaskableGraphic
 	{
-		string value = "";
-		public string text { get { return value; } set { this.value = value ?? ""; } }
+		public string text { set { } }
 	}
 
 	public class Selectable : UIBehaviour
@@ -38,9 +37,8 @@ namespace UnityEngine.UI
 
 	public class Button : Selectable
 	{
-		[Serializable] public class ButtonClickedEvent : UnityEvent { }
-		ButtonClickedEvent clicked = new ButtonClickedEvent();
-		public ButtonClickedEvent onClick { get { return clicked; } set { clicked = value; } }
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 
 	public class Outline : UIBehaviour { }

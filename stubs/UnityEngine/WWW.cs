@@ -14,7 +14,6 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		static readonly List<Task> pending = new List<Task>();
 
-		readonly Task task;
 		volatile bool finished;
 		string errorText;
 		byte[] body = new byte[0];
@@ -22,18 +21,15 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
-			request.Content = new ByteArrayContent(postData ?? new byte[0]);
-			if (headers != null)
+			request.Content = new ByteArrayContent(postData);
+			foreach (KeyValuePair<string, string> h in headers)
 			{
-				foreach (KeyValuePair<string, string> h in headers)
-				{
-					if (string.Equals(h.Key, "Content-Type", StringComparison.OrdinalIgnoreCase))
-						request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value);
-					else if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value))
-						request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-				}
+				if (h.Key == "Content-Type")
+					request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value);
+				else
+					request.Headers.TryAddWithoutValidation(h.Key, h.Value);
 			}
-			task = Task.Run(() => Send(request));
+			Task task = Task.Run(() => Send(request));
 			lock (pending) pending.Add(task);
 		}
 
@@ -71,10 +67,9 @@ namespace UnityEngine
 			try { Task.WaitAll(tasks); } catch (AggregateException) { }
 		}
 
-		public bool isDone { get { return finished; } }
 		/// <summary>Null on success; a message on failure or a non-2xx status.</summary>
-		public string error { get { return finished ? errorText : null; } }
-		public byte[] bytes { get { return finished ? body : new byte[0]; } }
+		public string error { get { return errorText; } }
+		public byte[] bytes { get { return body; } }
 		public override bool keepWaiting { get { return !finished; } }
 	}
 
