@@ -122,22 +122,10 @@ public class LevelDefinition : IComparable<LevelDefinition>
 
 	#region heroes and price
 	/// <summary>
-	/// Null when any hero may play; unknown hero names are left out.
+	/// Null when any hero may play.
 	/// </summary>
 	public List<HeroDefinition> RequiredHeroDefinitions { get {
-		if (_requiredHeroDefinitions == null && requiredHeroes != null)
-		{
-			_requiredHeroDefinitions = new List<HeroDefinition>();
-			foreach (string heroName in requiredHeroes)
-			{
-				HeroDefinition heroDefinition = MetaData.Instance.heroDefinitions.ValueForKey(heroName);
-				if (heroDefinition != null)
-				{
-					_requiredHeroDefinitions.Add(heroDefinition);
-				}
-			}
-		}
-		return _requiredHeroDefinitions;
+		return MetaData.Instance.heroDefinitions.CachedValuesForKeys(ref _requiredHeroDefinitions, requiredHeroes);
 	}}
 
 	/// <summary>
