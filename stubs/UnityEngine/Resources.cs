@@ -134,8 +134,7 @@ namespace UnityEngine
 			{
 				string name = reader.GetString();
 				Transform found = convertingPrefab == null ? null : FindDescendant(convertingPrefab.transform, name);
-				if (found != null && found.gameObject.GetComponent(t) is T c) return c;
-				return Load(name, t) as T;
+				return found != null ? NamedReference(found, t) as T : Load(name, t) as T;
 			}
 			public override void Write(Utf8JsonWriter writer, T value, JsonSerializerOptions o) { writer.WriteStringValue(value?.name); }
 		}
@@ -233,11 +232,7 @@ namespace UnityEngine
 		{
 			Transform named = go.transform.Find(fieldName);
 			if (named != null)
-			{
-				if (ft == typeof(GameObject)) return named.gameObject;
-				if (ft == typeof(Transform)) return named;
-				return named.gameObject.GetComponent(ft) ?? (ft.IsAbstract ? null : named.gameObject.AddComponent(ft));
-			}
+				return NamedReference(named, ft);
 			if (ft != typeof(GameObject) && ft != typeof(Transform) && ft != typeof(RectTransform))
 			{
 				// An engine component on the object itself; a game script on the object or one of its parents.
@@ -253,6 +248,14 @@ namespace UnityEngine
 			if (ft == typeof(GameObject)) return child;
 			if (ft == typeof(Transform)) return child.transform;
 			return child.GetComponent(ft);
+		}
+
+		/// <summary>A reference to an object of the prefab: the object, its transform, or its component of that type (added where missing).</summary>
+		static object NamedReference(Transform named, Type ft)
+		{
+			if (ft == typeof(GameObject)) return named.gameObject;
+			if (ft == typeof(Transform)) return named;
+			return named.gameObject.GetComponent(ft) ?? (ft.IsAbstract ? null : named.gameObject.AddComponent(ft));
 		}
 
 		static IEnumerable<FieldInfo> SerializedFields(Type type)

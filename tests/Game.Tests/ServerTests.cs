@@ -93,9 +93,13 @@ public class ServerTests
 		Assert.True( Shown( "RateDialog" ) );
 		Assert.Equal( "Enjoying the game?", TextOf( "titleText" ) );
 
-		GameRun.Click( "rateButton" );
+		StringWriter printed = new StringWriter();
+		run.Server.Out = printed;
+		GameRun.Click( "star4" );
 
 		Assert.Equal( "RateCommand", run.Server.Log.Last() );
+		Assert.Contains( "RateCommand {\"rating\":4,", printed.ToString() );
+		Assert.Null( EngineHost.Find( "star4" ) );
 		Assert.Equal( "Thank you for rating the game!", TextOf( "messageText" ) );
 		Assert.Equal( new[] { "https://store.example/app" }, EngineHost.OpenedURLs.ToArray() );
 	}
