@@ -59,9 +59,9 @@ public class HeroProgress
             // Also resets the search start, so setting a lower level lets Level be found again
             // from there.
             cachedLevel = value;
-            // Level n starts at the threshold at index n-1; an out-of-range index falls back to
-            // the last threshold.
-            experience = HeroDefinition.levelExperiences.ElementAtIndex(cachedLevel - 1, HeroDefinition.levelExperiences.LastElement());
+            // Level n starts at the threshold at index n-1 and level 0 at 0; an index past the end
+            // falls back to the last threshold.
+            experience = HeroDefinition.levelExperiences.ElementAtIndex(cachedLevel - 1, HeroDefinition.levelExperiences.LastElement(), 0);
         }
     }
 

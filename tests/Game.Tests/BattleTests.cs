@@ -244,6 +244,8 @@ public class BattleTests
 		GameRun.Click( "mapButton" );
 		Assert.True( EngineHost.RunUntil( () => GameRun.OnScene( Scenes.RegionalMap ), 1000 ) );
 		WaitForDialog<LevelUpDialogController>();
+		LevelUpDialogController levelUp = Object.FindObjectOfType<LevelUpDialogController>();
+		Assert.Equal( new[] { "Level", "1", "2" }, new[] { levelUp.statNameTexts[0].text, levelUp.oldValueTexts[0].text, levelUp.newValueTexts[0].text } );
 	}
 
 	[Theory]
