@@ -35,16 +35,18 @@ public class FloatLerpToken
     // If flat completely, simply go to set end time.
     float forceEndDuration = effectData.forceEndDuration;
     // Only shortens the fade when more than forceEndDuration remains; the fade then restarts from
-    // the current value so there is no jump.
+    // the current value so there is no jump. A removal while fading in ends the fade-in there.
     if (forceEndDuration >= 0 && TimeRemaining > forceEndDuration) {
+      endStartingValue = Value;
       endFlatTime = Time.unscaledTime;
       endTime = endFlatTime + forceEndDuration;
       dynamicEndDuration = forceEndDuration;
-      endStartingValue = Value;
     } else if (Time.unscaledTime < endFlatTime) {
+      endStartingValue = Value;
       endFlatTime = Time.unscaledTime;
       endTime = endFlatTime + dynamicEndDuration;
     }
+    endBeginTime = Mathf.Min(endBeginTime, Time.unscaledTime);
   }
   
   public bool Completed

@@ -15,6 +15,7 @@ public class GameConstants
 	public const float attackTimeSlowDuration = 0.3f;
 
 	public const float damageTimeSlowFraction = 0.1f;
+	public const float damageTimeSlowScale = 0.3f;
 	public const float damageTimeSlowDuration = 0.3f;
 
 	/// <summary>

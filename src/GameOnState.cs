@@ -57,12 +57,13 @@ public class GameOnState : GameState
 		{
 			controller.GoToNextSegment();
 		}
-		// While the revive dialog is open, neither path can end the battle.
+		// While the revive dialog is open, neither path can end the battle. A level goal met in
+		// the same step as the hero's death ends it without a revive.
 		if (!Reviving && controller.LevelGoalMet)
 		{
 			controller.State = controller.gameOver;
 		}
-		if (!Reviving && !GameController.playerController.Alive)
+		else if (!Reviving && !GameController.playerController.Alive)
 		{
 			if (CanAttemptRevive)
 			{

@@ -86,9 +86,10 @@ public class HeroProgress
             int level = Level;
             // The level's own start: level 0 starts at 0 experience.
             int currentLevelExperience = HeroDefinition.levelExperiences.ElementAtIndex(level - 1, 0);
-            // -1 at max level makes the next check true, so a capped hero shows 0 percent.
+            // -1 past the last level makes the next check true; a hero at the top level with
+            // experience at or past the last threshold is capped too, so both show 0 percent.
             int nextLevelExperience = HeroDefinition.levelExperiences.ElementAtIndex(level, -1);
-            if (nextLevelExperience <= currentLevelExperience)
+            if (nextLevelExperience <= currentLevelExperience || experience >= nextLevelExperience)
                 return 0.0f;
 
             float percent = (float)(experience - currentLevelExperience) / (float)(nextLevelExperience - currentLevelExperience);
@@ -103,6 +104,9 @@ public class HeroProgress
         // gain) can be detected.
         int oldLevel = Level;
         experience += experienceGained;
+        // Level's search only moves forward, so a loss searches again from level 0.
+        if (experienceGained < 0)
+            cachedLevel = 0;
         int newLevel = Level;
 
         GameDispatch.Instance.OnExperienceChanged(this);
@@ -547,9 +551,10 @@ public class HeroProgress
 
         GameDispatch.Instance.OnModuleChanged(this);
 
-		// Module level picks the animation set, so cached attack particle names are cleared after
-		// an install or upgrade.
+		// Module level picks the animation set, so cached particle and animation names are cleared
+		// after an install or upgrade.
 		_attackParticleStrings = null;
+		_ultraIntroParticleString = _ultraParticleString = _idleAnimation = null;
 
         return true;
     }
@@ -633,8 +638,7 @@ public class HeroProgress
 	{
 		get
 		{
-			// Cached once: other members read the animation set live, but this list is refilled
-			// only after UpgradeModule clears it.
+			// Cached, and refilled only after UpgradeModule clears it.
 			if (_attackParticleStrings == null)
 			{
 				_attackParticleStrings = new List<string>();
@@ -652,8 +656,7 @@ public class HeroProgress
 		{
 			if (_ultraIntroParticleString == null)
 			{
-				// Built once and never cleared, so an animation set change from a module install
-				// is not picked up here.
+				// Cleared by UpgradeModule, so a module install picks up its animation set.
 				_ultraIntroParticleString = string.Format("{0}/AttackUltraIntro", AnimationSet);
 			}
 			return _ultraIntroParticleString;

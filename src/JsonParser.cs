@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using SimpleJson;
 using UnityEngine;
@@ -95,7 +96,7 @@ public class JsonParser
 		
 		if( destinationType == typeof(bool) && jsonSource.GetType() == typeof(string) )
 		{
-			return ((string)jsonSource) == "0" ? false : true;
+			return ((string)jsonSource) == "0" || ((string)jsonSource).ToLower() == "false" ? false : true;
 		}
 		
 		if( destinationType == typeof(double) && jsonSource.GetType() == typeof(long) )
@@ -114,17 +115,17 @@ public class JsonParser
 		
 		if( destinationType == typeof(int) && jsonSource.GetType() == typeof(string) )
 		{
-			return (int)Convert.ToDouble(jsonSource);
+			return (int)Convert.ToDouble(jsonSource, CultureInfo.InvariantCulture);
 		}
 		
 		if( destinationType == typeof(float) && jsonSource.GetType() == typeof(string) )
 		{
-			return (float)Convert.ToDouble(jsonSource);
+			return (float)Convert.ToDouble(jsonSource, CultureInfo.InvariantCulture);
 		}
 		
 		if( destinationType == typeof(double) && jsonSource.GetType() == typeof(string) )
 		{
-			return Convert.ToDouble(jsonSource);
+			return Convert.ToDouble(jsonSource, CultureInfo.InvariantCulture);
 		}
 		
 		if( destinationType.IsEnum && jsonSource.GetType() == typeof(string) )
@@ -252,12 +253,20 @@ public class JsonParser
 	
 	private static IList ParseJsonArrayAsList( Type destinationType, JsonArray jsonSource )
 	{
-		IList list = Activator.CreateInstance( destinationType ) as IList;
-		Type elementType = destinationType.GetGenericArguments()[0];
+		// An array is filled through a list of its element type, then copied.
+		Type elementType = destinationType.IsArray ? destinationType.GetElementType() : destinationType.GetGenericArguments()[0];
+		IList list = Activator.CreateInstance( destinationType.IsArray ? typeof(List<>).MakeGenericType(elementType) : destinationType ) as IList;
 
 		foreach( object item in jsonSource )
 		{
 			list.Add(JsonParser.ParseJson(elementType,item));
+		}
+		
+		if( destinationType.IsArray )
+		{
+			Array array = Array.CreateInstance(elementType, list.Count);
+			list.CopyTo(array, 0);
+			return array;
 		}
 		
 		return list;

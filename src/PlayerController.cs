@@ -430,7 +430,7 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
 			if (Random.value < GameConstants.damageTimeSlowFraction)
 			{
 				// nonscaling, because no user options currently conflicting with this
-				EffectData timeScaleEffectData = EffectData.Trapezoid(GameConstants.damageTimeSlowFraction, GameConstants.damageTimeSlowDuration, 0.9f);
+				EffectData timeScaleEffectData = EffectData.Trapezoid(GameConstants.damageTimeSlowScale, GameConstants.damageTimeSlowDuration, 0.9f);
 				
 				GameController.gameController.cameraEffectsController.RegisterTimeScaleMultiplier(timeScaleEffectData);
 			}
@@ -448,10 +448,11 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
 	public override void Annihilate(ActorController source)
 	{
 		// Armour is stripped first so the second hit, of full MaxHealth, lands on health rather
-		// than being absorbed.
-		ReceiveDamage(new Damage(MaxArmor, DamageType.normal), source);
+		// than being absorbed. Both are divided by the receive-damage multiplier that ReceiveDamage
+		// applies, so they stay full hits.
+		ReceiveDamage(new Damage(MaxArmor / ReceiveDamageMultiplier, DamageType.normal), source);
 		
-		ReceiveDamage(new Damage(MaxHealth, DamageType.normal), source);
+		ReceiveDamage(new Damage(MaxHealth / ReceiveDamageMultiplier, DamageType.normal), source);
 	}
 
 	public override void ReceiveDamage(Damage damage, ActorController source)

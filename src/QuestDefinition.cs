@@ -176,9 +176,9 @@ public class QuestDefinition
 				return 0f;
 			}
 
-			// Progress is scaled by 100 and clamped, so a raw 0.42 becomes 42 and anything above 1
-			// becomes 100.
-			return Mathf.Clamp(questProgress.Progress * 100f, 0f, 100f);
+			// Progress over its target, scaled by 100 and clamped, so 2 of 5 becomes 40 and anything
+			// past the target becomes 100.
+			return Mathf.Clamp(questProgress.Progress / questProgress.ProgressTarget * 100f, 0f, 100f);
 		}
 	}
 

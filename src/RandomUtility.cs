@@ -73,17 +73,14 @@ static class RandomUtility
         float currentWeight = 0f;
         for (int i=0; i<weights.Count; ++i)
         {
-            // An ignored index adds no weight, but it can still be returned if the running total
-            // already covers randomValue, for example a roll of 0 with ignored index 0.
+            // An ignored index adds no weight and is never returned.
             if (ignoreIndices == null || !ignoreIndices.Contains(i))
             {
                 currentWeight += weights[i];
-            }
-            // If every weight is zero, a roll of 0 returns index 0 even when that index is
-            // ignored.
-            if (randomValue <= currentWeight)
-            {
-                return i;
+                if (randomValue <= currentWeight)
+                {
+                    return i;
+                }
             }
         }
         
@@ -124,10 +121,10 @@ static class RandomUtility
             if (ignoreKeys == null || !ignoreKeys.Contains(key))
             {
                 currentWeight += weights[key];
-            }
-            if (randomValue <= currentWeight)
-            {
-                return key;
+                if (randomValue <= currentWeight)
+                {
+                    return key;
+                }
             }
         }
         

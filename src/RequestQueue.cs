@@ -102,8 +102,21 @@ public class RequestQueue : MonoBehaviorSingleton<RequestQueue>
 
         if(string.IsNullOrEmpty(response.error))
         {
-            // You can limit bandwidth by enabling request and response compression
-            ProcessSuccessfulResponses(CompressUtility.DecompressToString(response.bytes));
+            try
+            {
+                // You can limit bandwidth by enabling request and response compression
+                ProcessSuccessfulResponses(CompressUtility.DecompressToString(response.bytes));
+            }
+            catch(System.Exception e)
+            {
+                // An answer that cannot be unpacked or read is handled like a lost connection, so
+                // the batch is put back and the queue does not stay in flight.
+                Debug.LogError(e);
+                RequestError error = new RequestError();
+                error.message = e.Message;
+                error.dialogMessage = "Please check your internet connection and try again.";
+                ProcessFailedResponses(error);
+            }
         }
         else
         {

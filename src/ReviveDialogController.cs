@@ -66,7 +66,8 @@ public class ReviveDialogController : DialogController
 
 		// Auto-dismiss waits for both the countdown and the grace period after it, so the timer
 		// can show 0 for the whole grace time.
-		endTime = Utility.ClientServerSkewedSecondsSince1970() + ReviveConstants.allowReviveDuration;
+		// On the device's own clock, which TimeLeft and GraceTimeLeft read.
+		endTime = Utility.ClientSecondsSince1970() + ReviveConstants.allowReviveDuration;
 		graceEndTime = endTime + ReviveConstants.graceReviveDuration;
 
 		ShowAfterDelay(delay);

@@ -138,6 +138,7 @@ public class SceneController : MonoBehaviorSingleton<SceneController>
 	
 	private IEnumerator LoadLevelEnumerator(Loadable preload, string level)
 	{
+		string lastScene = CurrentScene;
 		LoadingDialogController.Show();
 		
 		//Wait for preload
@@ -160,9 +161,9 @@ public class SceneController : MonoBehaviorSingleton<SceneController>
 			yield return null;
 		}
 		
-		// The inner loader has already set CurrentScene to level, so this assignment leaves
-		// LastScene equal to level as well.
-		LastScene = CurrentScene;
+		// The inner loader has already set CurrentScene to level, so the scene before the load is
+		// the one kept from the start.
+		LastScene = lastScene;
 		CurrentScene = level;
 		
 		LoadingDialogController.Dismiss();
@@ -170,6 +171,7 @@ public class SceneController : MonoBehaviorSingleton<SceneController>
 	
 	private IEnumerator LoadLevelWithProgress(string level)
 	{
+		string lastScene = CurrentScene;
 		LoadingDialogController.Show();
 		
 		//Start loading next level
@@ -182,7 +184,7 @@ public class SceneController : MonoBehaviorSingleton<SceneController>
 			yield return null;
 		}
 		
-		LastScene = CurrentScene;
+		LastScene = lastScene;
 		CurrentScene = level;
 		
 		LoadingDialogController.Dismiss();
@@ -221,6 +223,7 @@ public class SceneController : MonoBehaviorSingleton<SceneController>
 		// Three equal stages: the Preload scene, the PreloadController step, and the Game scene.
 		// Each adds up to one third.
 		float totalProgress = 3f;
+		string lastScene = CurrentScene;
 		
 		LoadingDialogController.Show();
 		
@@ -249,7 +252,7 @@ public class SceneController : MonoBehaviorSingleton<SceneController>
 			yield return null;
 		}
 		
-		LastScene = CurrentScene;
+		LastScene = lastScene;
 		CurrentScene = "Game";
 		
 		LoadingDialogController.Dismiss();

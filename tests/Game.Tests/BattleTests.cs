@@ -121,6 +121,72 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void DeathInTheStepThatMeetsTheGoalEndsTheBattleWithoutARevive()
+	{
+		using GameRun run = GameRun.OnMap();
+		LevelOneWonBefore();
+		EnterBattle();
+		EnemyController enemy = RightEnemyInReach();
+		PlayerController player = GameController.playerController;
+
+		for ( int kill = 0; kill < Session.LevelDefinition.killGoal; kill++ )
+			GameController.gameController.IncrementEnemyKilled( enemy );
+		player.ReceiveDamage( new Damage( player.MaxArmor + player.MaxHealth ), enemy );
+		EngineHost.Frame();
+
+		Assert.True( GameController.gameController.GameOver );
+		GameRun.Settle( 3f );
+		Assert.Null( Object.FindObjectOfType<ReviveDialogController>() );
+	}
+
+	[Fact]
+	public void ReviveCountdownRunsOnTheDevicesClockWhateverTheServersSkew()
+	{
+		using GameRun run = GameRun.OnMap();
+		Session.clientServerTimeSkew = 1000;
+
+		DialogController.Get<ReviveDialogController>().ShowWithDelegatesAndDelay();
+		GameRun.Settle();
+
+		Assert.Equal( ReviveConstants.allowReviveDuration.ToString(), EngineHost.Find( "timerText" ).GetComponent<TMPro.TextMeshProUGUI>().text );
+	}
+
+	[Fact]
+	public void AnnihilationKillsAnArmouredHeroWhoTakesLessDamage()
+	{
+		using GameRun run = GameRun.OnMap();
+		LevelOneWonBefore();
+		User.Instance.CurrentHeroProgress.armorLevel = 1;
+		EnterBattle();
+		EnemyController enemy = RightEnemyInReach();
+		PlayerController player = GameController.playerController;
+		player.playerValueArray.SetMultiplier( PlayerStat.ReceiveDamageMultiplier, 0.5f, "Test" );
+
+		player.Annihilate( enemy );
+
+		Assert.Equal( 0f, player.Armor );
+		Assert.False( player.Alive );
+	}
+
+	[Fact]
+	public void EffectRemovedWhileFadingInFadesOutFromWhereItWas()
+	{
+		EngineHost.Reset();
+		FloatLerpToken token = new FloatLerpToken( 1f, 1f, 2f, 0.2f );
+		EngineHost.RunSeconds( 0.5f );
+		float reached = token.Value;
+
+		token.ForceRemoval();
+		Assert.Equal( reached, token.Value, 3 );
+		EngineHost.RunSeconds( 0.1f );
+		Assert.InRange( token.Value, 0.01f, reached - 0.01f );
+		EngineHost.RunSeconds( 0.5f );
+
+		Assert.True( token.Completed );
+		Assert.Equal( 0f, token.Value );
+	}
+
+	[Fact]
 	public void AttackHitsAnEnemyInRangeAndMissesWithNothingInRange()
 	{
 		using GameRun run = GameRun.OnMap();

@@ -109,4 +109,38 @@ public class HeroTests
 		Assert.Equal( 50, Coins );
 		Assert.Equal( new[] { "RequestDataCommand" }, run.Server.Log.ToArray() );
 	}
+
+	[Fact]
+	public void ModuleInstallSwitchesEveryAnimationNameToTheModuleSet()
+	{
+		using GameRun run = GameRun.OnMap();
+		HeroProgress knight = User.Instance.GetHeroProgress( "Knight" );
+		Assert.Equal( "KnightDefault/Idle", knight.IdleAnimation );
+		Assert.Equal( "KnightDefault/AttackUltraIntro", knight.UltraIntroParticleString );
+		Assert.Equal( "KnightDefault/AttackUltra", knight.UltraParticleString );
+		GameRun.Open<SelectHeroDialogController>();
+		GameRun.Click( "upgradeButton" );
+
+		GameRun.Click( "moduleButton" );
+
+		Assert.Equal( 1, knight.moduleLevel );
+		Assert.Equal( "KnightModule/Idle", knight.IdleAnimation );
+		Assert.Equal( "KnightModule/AttackUltraIntro", knight.UltraIntroParticleString );
+		Assert.Equal( "KnightModule/AttackUltra", knight.UltraParticleString );
+		Assert.Equal( "KnightModule/Attack0", knight.AttackParticleStrings[0] );
+	}
+
+	[Fact]
+	public void CappedHeroShowsNoProgressToANextLevel()
+	{
+		using GameRun run = GameRun.OnMap();
+		HeroProgress knight = User.Instance.GetHeroProgress( "Knight" ).Copy;
+		int topLevel = knight.HeroDefinition.levelExperiences.Count - 1;
+		knight.Level = topLevel;
+
+		knight.experience = knight.HeroDefinition.levelExperiences[topLevel] + 500;
+
+		Assert.Equal( topLevel, knight.Level );
+		Assert.Equal( 0f, knight.PercentToNextLevel );
+	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Xunit;
 
 public class JsonParserTests
@@ -52,5 +53,33 @@ public class JsonParserTests
 		Assert.False( response.success );
 		Assert.Equal( 0, response.serverCurrentTime );
 		Assert.Null( broken );
+	}
+
+	[Fact]
+	public void ArraysAreFilledLikeLists()
+	{
+		int[] numbers = JsonParser.ConvertJsonToObject<int[]>( "[1,2,3]" );
+
+		Assert.Equal( new[] { 1, 2, 3 }, numbers );
+	}
+
+	[Fact]
+	public void NumbersInTextReadTheSameWhereverTheDeviceIs()
+	{
+		CultureInfo before = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			RequestResponse response = JsonParser.ConvertJsonToObject<RequestResponse>( "{\"serverCurrentTime\":\"1.5\"}" );
+
+			Assert.Equal( 1.5, response.serverCurrentTime );
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = before;
+		}
 	}
 }

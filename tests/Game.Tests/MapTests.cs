@@ -56,6 +56,7 @@ public class MapTests
 
 		ClickRegion( "Desert" );
 		Assert.True( GameRun.OnScene( Scenes.RegionalMap ) );
+		Assert.Equal( Scenes.WorldMap, MonoBehaviorSingleton<SceneController>.Instance.LastScene );
 		Assert.Null( EngineHost.Find( "1" ) );
 
 		GameRun.Click( "4" );
@@ -102,6 +103,7 @@ public class MapTests
 		Assert.True( EngineHost.RunUntil( () => GameRun.OnScene( Scenes.Game ), 2000 ) );
 
 		Assert.Equal( energy - 1, Energy );
+		Assert.Equal( Scenes.RegionalMap, MonoBehaviorSingleton<SceneController>.Instance.LastScene );
 		Assert.Equal( new[] { Scenes.Preload, Scenes.Game }, run.ScenesLoaded.GetRange( run.ScenesLoaded.Count - 2, 2 ).ToArray() );
 		Assert.Equal( new[] { "RequestDataCommand", "SyncCurrentHeroCommand", "PurchaseCommand" }, run.Server.Log.GetRange( 0, 3 ).ToArray() );
 	}

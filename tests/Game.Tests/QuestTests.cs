@@ -78,6 +78,17 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void PlatformAchievementProgressIsTheShareOfTheTargetReached()
+	{
+		using GameRun run = GameRun.OnMap();
+		QuestProgress quest = User.Instance.QuestProgresses["KillEnemies"];
+
+		quest.Progress = 1;
+
+		Assert.Equal( 20f, quest.QuestDefinition.NetworkAchievementProgress );
+	}
+
+	[Fact]
 	public void PreStoryBoardChainOfTwoPlaysInOrderThenItsFinishDelegateStartsTheBattle()
 	{
 		using GameRun run = GameRun.OnMap();

@@ -79,6 +79,39 @@ public class ServerTests
 	}
 
 	[Fact]
+	public void AnswerThatCannotBeReadIsPutBackAndResentByTheRetry()
+	{
+		using GameRun run = GameRun.OnMap();
+		GameRun.Open<AccountInfoDialogController>();
+		// A reply of plain text where the packed batch answer belongs.
+		using System.Net.HttpListener garbled = new System.Net.HttpListener();
+		System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener( System.Net.IPAddress.Loopback, 0 );
+		free.Start();
+		int port = ( (System.Net.IPEndPoint)free.LocalEndpoint ).Port;
+		free.Stop();
+		garbled.Prefixes.Add( "http://127.0.0.1:" + port + "/" );
+		garbled.Start();
+		System.Threading.Tasks.Task.Run( () =>
+		{
+			System.Net.HttpListenerContext context = garbled.GetContext();
+			context.Response.OutputStream.Write( System.Text.Encoding.UTF8.GetBytes( "not a batch answer" ) );
+			context.Response.Close();
+		} );
+		string url = Session.environment.url;
+		Session.environment.url = "http://127.0.0.1:" + port + "/";
+
+		GameRun.Click( "getTransferTokenButton" );
+
+		Assert.True( Shown( "ConnectionErrorDialog" ) );
+		Assert.False( MonoBehaviorSingleton<RequestQueue>.Instance.SendInProgress );
+		Session.environment.url = url;
+		GameRun.Click( "retryButton" );
+
+		Assert.Equal( new[] { "RequestDataCommand", "GetTransferTokenCommand" }, run.Server.Log.ToArray() );
+		Assert.NotEqual( string.Empty, TextOf( "transferTokenText" ) );
+	}
+
+	[Fact]
 	public void ServerCommandWaitsForItsSceneThenTheRatePromptSendsTheRating()
 	{
 		using GameRun run = new GameRun();
