@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The battle (issue 7) and its end (issue 8): played from the regional map through the level info
-/// dialog into the Game scene, with taps fed as a player gives them.
+/// The battle and its end: played from the regional map through the level info dialog into the
+/// Game scene, with taps fed as a player gives them.
 /// </summary>
 public class BattleTests
 {

@@ -3,7 +3,7 @@ using Xunit;
 
 public class HeroTests
 {
-	// Issue 3: the rules the hero and level jobs rest on.
+	// The rules the hero and level jobs rest on.
 
 	[Fact]
 	public void LevelProgressKeepsTheBestStarsAndCountsEveryAttempt()
@@ -49,7 +49,7 @@ public class HeroTests
 		Assert.Equal( 5f, stats.MaxArmor );
 	}
 
-	// Issue 9: the hero list, building a hero and upgrading it.
+	// The hero list, building a hero and upgrading it.
 
 	static int Coins { get { return User.Instance.ItemCount( MetaData.Instance.ItemDefinitionForName( "SoftCurrency" ) ); } }
 

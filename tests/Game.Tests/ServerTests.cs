@@ -31,7 +31,7 @@ public class ServerTests
 		EngineHost.Find( name ).GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Issue 13: server errors, commands from the server, the rate prompt
+	// Server errors, commands from the server, the rate prompt
 
 	[Fact]
 	public void FailedBatchIsPutBackAndResentInOrderByTheRetry()
@@ -137,7 +137,7 @@ public class ServerTests
 		Assert.Equal( new[] { "https://store.example/app" }, EngineHost.OpenedURLs.ToArray() );
 	}
 
-	// Issue 14: account, platform sign-in, linking, moving to another device
+	// Account, platform sign-in, linking, moving to another device
 
 	[Fact]
 	public void LocalSignInLinksTheProfileAndSavesTheCredentials()
@@ -219,7 +219,7 @@ public class ServerTests
 		}
 	}
 
-	// Issue 16: settings, sound and music, local notifications
+	// Settings, sound and music, local notifications
 
 	static bool MusicPlaying
 	{

@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The premium currency store with billing and the day pass (issue 11), the mystery store and the
-/// out-of-currency dialog (issue 12), from the map through the dialogs' own buttons.
+/// The premium currency store with billing and the day pass, the mystery store and the
+/// out-of-currency dialog, from the map through the dialogs' own buttons.
 /// </summary>
 public class StoreTests
 {
