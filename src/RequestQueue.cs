@@ -95,7 +95,7 @@ public class RequestQueue : MonoBehaviorSingleton<RequestQueue>
         form.AddField("ClientConstants", JsonParser.ConvertObjectToJson(ClientConstants.Instance));
         // You can limit bandwidth by enabling request and response compression
         Dictionary<string, string> headers = form.headers;
-        headers["Accept-Encoding"] = "ninja";
+        headers["Accept-Encoding"] = "gzip";
 
         WWW response = new WWW(Session.environment.url, form.data, headers);
         yield return response;
