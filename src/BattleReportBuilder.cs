@@ -202,9 +202,9 @@ public class BattleReportBuilder
             return;
         }
 
-        int value = rewards.ValueForKey(itemDefinition.name, 0);
-        value += itemCount;
-        rewards.SetValueForKey(itemDefinition.name, value);
+        int count = rewards.ValueForKey(itemDefinition.name, 0);
+        count += itemCount;
+        rewards.SetValueForKey(itemDefinition.name, count);
     }
 
     public void AddToBattleDuration(float time)
@@ -374,7 +374,7 @@ public class BattleReportBuilder
     public bool Flawless { get { return report.totalMisses == 0 && report.totalHitsTaken == 0; } }
     public int GameDifficultyId { get { return report.gameDifficultyId; } }
     public int MaxComboCount { get { return report.maxComboCount; } }
-    public string LeveNumber { get { return report.levelNumber; } }
+    public string LevelNumber { get { return report.levelNumber; } }
     public int StarCountDifference { get { return starCountDifference; } }
     public float TimeScaleMultiplier { get { return report.playedUserTimeScaleMultiplier; } }
     public bool Won { get { return report.won; } }

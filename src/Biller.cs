@@ -152,12 +152,12 @@ public abstract class Biller : MonoBehaviorSingleton<Biller> {
 			var countPurchased = definition != null ? definition.ReceiveCount : 0;
 			if (definition != null && definition.Provision()) {
 				// Stays empty when the definition has no purchase contents.
-				var key = string.Empty;
+				var itemName = string.Empty;
 				if (definition.purchase != null)
-					key = definition.purchase.AnyKey();
+					itemName = definition.purchase.AnyKey();
 				// The success delegate is only reached through this dialog, so it is not called
 				// when the product is not provisioned or Provision returns false.
-				DialogController.Get<ItemObtainedDialogController>().Show(key, countPurchased, successDelegate, definition.iconName);
+				DialogController.Get<ItemObtainedDialogController>().Show(itemName, countPurchased, successDelegate, definition.iconName);
 			}
 		}
 

@@ -41,8 +41,8 @@ public static class CombatUtility
 	/// </summary>
 	public static void DisplayDamageText(ActorController actorController, Damage damage)
 	{
-		string text = Mathf.RoundToInt(damage.strength).ToString() + (damage.Critical ? "!" : "");
-		Utility.CreateFloatingText(actorController.CachedPosition + Vector3.up * actorController.Height, text);
+		string damageText = Mathf.RoundToInt(damage.strength).ToString() + (damage.Critical ? "!" : "");
+		Utility.CreateFloatingText(actorController.CachedPosition + Vector3.up * actorController.Height, damageText);
 	}
 
 	/// <summary>

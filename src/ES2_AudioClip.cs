@@ -21,7 +21,7 @@ public sealed class ES2_AudioClip : ES2Type
 	
 	public override object Read(ES2Reader reader)
 	{	
-		UnityEngine.AudioClip a = null;
+		UnityEngine.AudioClip audioClip = null;
 		string name = string.Empty;
 		int samples = 0;
 		int channels = 0;
@@ -46,14 +46,14 @@ public sealed class ES2_AudioClip : ES2Type
 					frequency = reader.Read_int();
 					break;
 				case 4:
-					a = UnityEngine.AudioClip.Create(name, samples, channels, frequency, false);
-					a.SetData(reader.ReadArray<float>(new ES2_float()), 0);	
+					audioClip = UnityEngine.AudioClip.Create(name, samples, channels, frequency, false);
+					audioClip.SetData(reader.ReadArray<float>(new ES2_float()), 0);	
 					break;
 				default:
-					return a;
+					return audioClip;
 			}
 		}
 		
-		return a;
+		return audioClip;
 	}
 }

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public class GameController : StateControlledMonoBehavior<GameState, GameController>
 {
-	public delegate void ParameterInt(int number);
+	public delegate void ParameterInt(int comboCount);
 
 	public delegate void SegmentChangedDelegate(SegmentDefinition segmentDefinition);
 
@@ -151,8 +151,8 @@ public class GameController : StateControlledMonoBehavior<GameState, GameControl
 		playerController = MonoBehaviorSingleton<GameObjectPool>.Instance.Retrieve(User.Instance.CurrentHeroDefinition.prefabName, User.Instance.CurrentHeroDefinition.name, User.Instance.CurrentHeroDefinition.PlayerGameObjectPoolName).GetComponent<PlayerController>();
 		// Pause is offered only once the pause-unlock level is completed, or when replaying a
 		// level already completed.
-		bool active = User.Instance.LevelProgress(PlayerConstants.pauseUnlockLevel).Completed || Session.LevelDefinition.LevelProgress.Completed;
-		pauseButton.gameObject.SetActive(active);
+		bool pauseUnlocked = User.Instance.LevelProgress(PlayerConstants.pauseUnlockLevel).Completed || Session.LevelDefinition.LevelProgress.Completed;
+		pauseButton.gameObject.SetActive(pauseUnlocked);
 	}
 
 	private void Start()
@@ -166,9 +166,9 @@ public class GameController : StateControlledMonoBehavior<GameState, GameControl
 		gameOn = new GameOnState(this);
 		gameOver = new GameOverState(this);
 		gameInitialize = new GameInitializeState(this);
-		foreach (QuestProgress value in User.Instance.questProgresses.Values)
+		foreach (QuestProgress questProgress in User.Instance.questProgresses.Values)
 		{
-			value.RegisterGameEvents();
+			questProgress.RegisterGameEvents();
 		}
 		base.State = gameInitialize;
 		UpdateTimeScaleMultiplier();
@@ -213,9 +213,9 @@ public class GameController : StateControlledMonoBehavior<GameState, GameControl
 		// runs.
 		Time.timeScale = 1f;
 		Time.fixedDeltaTime = UnityConstants.fixedDeltaTime;
-		foreach (QuestProgress value in User.Instance.questProgresses.Values)
+		foreach (QuestProgress questProgress in User.Instance.questProgresses.Values)
 		{
-			value.UnregisterGameEvents();
+			questProgress.UnregisterGameEvents();
 		}
 		// Removes the combo speed and stagger adders set by ComboCount.
 		playerController.playerValueArray.UnsetSource(this);
@@ -494,16 +494,16 @@ public class GameController : StateControlledMonoBehavior<GameState, GameControl
 	{
 		if (!GameOver)
 		{
-			int num = 1;
+			int comboIncrease = 1;
 			// The bonus roll happens once per increment, with ComboBonusFraction as its chance.
 			if (UnityEngine.Random.value < gameSettings[GameSetting.ComboBonusFraction])
 			{
 				// Truncation turns the float roll into a whole bonus. The +1 lets ComboBonusMax
 				// come up as often as the other values. With min 1 and max 3 the bonus is 1, 2 or
 				// 3.
-				num += (int)UnityEngine.Random.Range(gameSettings[GameSetting.ComboBonusMin], gameSettings[GameSetting.ComboBonusMax] + 1f);
+				comboIncrease += (int)UnityEngine.Random.Range(gameSettings[GameSetting.ComboBonusMin], gameSettings[GameSetting.ComboBonusMax] + 1f);
 			}
-			ComboCount += num;
+			ComboCount += comboIncrease;
 		}
 	}
 
@@ -556,10 +556,10 @@ public class GameController : StateControlledMonoBehavior<GameState, GameControl
 		damageToBoss.dontEngage = true;
 		// Copied because removing projectiles and killing enemies can change Obstacles during the
 		// loop.
-		ActorController[] array = Enumerable.ToArray(obstacleMovementController.Obstacles);
-		for (int i = 0; i < array.Length; i++)
+		ActorController[] obstacles = Enumerable.ToArray(obstacleMovementController.Obstacles);
+		for (int i = 0; i < obstacles.Length; i++)
 		{
-			ActorController actorController = array[i];
+			ActorController actorController = obstacles[i];
 			// Direction 0 hits both sides.
 			if (direction != 0 && actorController.Direction != direction)
 			{
@@ -601,12 +601,12 @@ public class GameController : StateControlledMonoBehavior<GameState, GameControl
 			// The bonus rises towards the maximum and reaches half of it at the half-max count.
 			// With half-max count 10, maximum 2 and combo 30: (1 − 10/40) × 2 = 1.5. A combo of 0
 			// gives 0.
-			float adder = (1f - (float)comboCountForHalfMaxSpeed / ((float)_comboCount + (float)comboCountForHalfMaxSpeed)) * comboMaxExtraSpeed;
-			playerController.playerValueArray.SetAdder(PlayerStat.Speed, adder, this);
+			float speedAdder = (1f - (float)comboCountForHalfMaxSpeed / ((float)_comboCount + (float)comboCountForHalfMaxSpeed)) * comboMaxExtraSpeed;
+			playerController.playerValueArray.SetAdder(PlayerStat.Speed, speedAdder, this);
 			int comboCountForHalfMaxStagger = User.Instance.CurrentHeroDefinition.comboCountForHalfMaxStagger;
 			float comboMaxExtraStagger = User.Instance.CurrentHeroDefinition.comboMaxExtraStagger;
-			float adder2 = (1f - (float)comboCountForHalfMaxStagger / ((float)_comboCount + (float)comboCountForHalfMaxStagger)) * comboMaxExtraStagger;
-			playerController.playerValueArray.SetAdder(PlayerStat.StaggerForce, adder2, this);
+			float staggerAdder = (1f - (float)comboCountForHalfMaxStagger / ((float)_comboCount + (float)comboCountForHalfMaxStagger)) * comboMaxExtraStagger;
+			playerController.playerValueArray.SetAdder(PlayerStat.StaggerForce, staggerAdder, this);
 			// A callout fires only on an exact count, so a bonus jump past a key skips that
 			// callout.
 			if (MetaData.Instance.comboCalloutDefinitions.ContainsKey(ComboCount))

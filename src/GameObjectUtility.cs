@@ -152,13 +152,13 @@ internal static class GameObjectUtility
     /// <summary>
     /// Cache a Component of a reference if we do not have on yet.
     /// </summary>
-    public static ComponentType CachedGetComponent<ComponentType>(this GameObject monoBehaviour, ref ComponentType cachedComponent)
+    public static ComponentType CachedGetComponent<ComponentType>(this GameObject gameObject, ref ComponentType cachedComponent)
     {
         // The lookup runs only while the cache is null, so the caller's field must start as null.
         // If nothing is found, the next call looks again.
         if (cachedComponent == null)
         {
-            cachedComponent = monoBehaviour.GetComponent<ComponentType>();
+            cachedComponent = gameObject.GetComponent<ComponentType>();
         }
 
         return cachedComponent;
@@ -167,11 +167,11 @@ internal static class GameObjectUtility
     /// <summary>
     /// Cache a Component of a reference if we do not have on yet.
     /// </summary>
-    public static ComponentType CachedGetComponentInParent<ComponentType>(this GameObject monoBehaviour, ref ComponentType cachedComponent)
+    public static ComponentType CachedGetComponentInParent<ComponentType>(this GameObject gameObject, ref ComponentType cachedComponent)
     {
         if (cachedComponent == null)
         {
-            cachedComponent = monoBehaviour.GetComponentInParent<ComponentType>();
+            cachedComponent = gameObject.GetComponentInParent<ComponentType>();
         }
 
         return cachedComponent;

@@ -101,12 +101,12 @@ public class GameOnState : GameState
 		get
 		{
 			// A missing required level only logs a warning, and the revive limit alone decides.
-			LevelDefinition value = MetaData.Instance.levelDefinitions.ValueForKey(ReviveConstants.requiredLevelName);
-			if (ReviveConstants.requiredLevelName != null && value == null)
+			LevelDefinition requiredLevelDefinition = MetaData.Instance.levelDefinitions.ValueForKey(ReviveConstants.requiredLevelName);
+			if (ReviveConstants.requiredLevelName != null && requiredLevelDefinition == null)
 			{
 				UnityEngine.Debug.LogWarningFormat("GameOnState: Revive player attempt. Cannot find required level name {0}", ReviveConstants.requiredLevelName);
 			}
-			if (ReviveConstants.requiredLevelName != null && value != null && !value.UnlockedForAnyDifficulty)
+			if (ReviveConstants.requiredLevelName != null && requiredLevelDefinition != null && !requiredLevelDefinition.UnlockedForAnyDifficulty)
 			{
 				return false;
 			}

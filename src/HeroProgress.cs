@@ -349,14 +349,14 @@ public class HeroProgress
             // copy, so this hero is not changed.
             if (!ModuleActiveAbilityAvailable)
             {
-                HeroProgress heroProgess = Copy;
+                HeroProgress heroProgress = Copy;
                 // Stops at the last module upgrade, so if nothing unlocks it the top level is
                 // shown.
-                while (!heroProgess.ModuleActiveAbilityAvailable && heroProgess.NextModuleUpgrade != null)
+                while (!heroProgress.ModuleActiveAbilityAvailable && heroProgress.NextModuleUpgrade != null)
                 {
-                    heroProgess.moduleLevel++;
+                    heroProgress.moduleLevel++;
                 }
-                return string.Format("<color=#FF1111>{0}</color>", heroProgess.ModuleLevelFormattedValueShort);
+                return string.Format("<color=#FF1111>{0}</color>", heroProgress.ModuleLevelFormattedValueShort);
             }
 
             return ModuleActiveAbilityShortDescription;
@@ -369,12 +369,12 @@ public class HeroProgress
         {
             if (!ModulePassiveAbilityAvailable)
             {
-                HeroProgress heroProgess = Copy;
-                while (!heroProgess.ModulePassiveAbilityAvailable && heroProgess.NextModuleUpgrade != null)
+                HeroProgress heroProgress = Copy;
+                while (!heroProgress.ModulePassiveAbilityAvailable && heroProgress.NextModuleUpgrade != null)
                 {
-                    heroProgess.moduleLevel++;
+                    heroProgress.moduleLevel++;
                 }
-                return string.Format("<color=#FF1111>{0}</color>", heroProgess.ModuleLevelFormattedValueShort);
+                return string.Format("<color=#FF1111>{0}</color>", heroProgress.ModuleLevelFormattedValueShort);
             }
 
             return ModulePassiveAbilityShortDescription;

@@ -49,14 +49,14 @@ public class LevelInfoHeroSelectionTableCellController : MonoBehaviour
 
     public void UpdateSelection()
     {
-        var used = User.Instance.CurrentHeroDefinition == heroDefinition;
+        var selected = User.Instance.CurrentHeroDefinition == heroDefinition;
         foreach (var selectedObject in selectedObjects)
         {
-            selectedObject.SetActive(used);
+            selectedObject.SetActive(selected);
         }
         foreach (var unselectedObject in unselectedObjects)
         {
-            unselectedObject.SetActive(!used);
+            unselectedObject.SetActive(!selected);
         }
     }
 

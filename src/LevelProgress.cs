@@ -17,12 +17,12 @@ public class LevelProgress
 	{
 		get
 		{
-			int result = 0;
+			int starCount = 0;
 			foreach ( LevelDifficultyProgress progress in this.difficulties.Values )
 			{
-				result += progress.stars;
+				starCount += progress.stars;
 			}
-			return result;
+			return starCount;
 		}
 	}
 

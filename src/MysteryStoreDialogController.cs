@@ -23,13 +23,13 @@ public class MysteryStoreDialogController : StoreDialogController, IScrollDelega
 		
 		// The prefab name picks which pooled cell type is returned. Special mysteries use the
 		// special prefab, all others the normal one.
-		String codeName = normalCell.name; 
+		String cellPrefabName = normalCell.name; 
 		if (mysteryDefinition.special) 
 		{
-			codeName = specialCell.name;
+			cellPrefabName = specialCell.name;
 		}
 		
-		MysteryStoreCellController controller = DialogController.Get<MysteryStoreCellController>(codeName);
+		MysteryStoreCellController controller = DialogController.Get<MysteryStoreCellController>(cellPrefabName);
 		controller.SetUpWithMysteryIndex(index, this);
 		return controller.gameObject;
 	}

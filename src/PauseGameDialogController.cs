@@ -29,9 +29,9 @@ public class PauseGameDialogController : DialogController {
 	{
 		// Replay is disabled only when the session's distress level is on while the user's
 		// distress settings are not active.
-		bool showReplay = Session.DistressLevel && !User.Instance.DistressSettings.Active();
+		bool replayDisabled = Session.DistressLevel && !User.Instance.DistressSettings.Active();
 
-		this.replayButton.interactable = !showReplay;
+		this.replayButton.interactable = !replayDisabled;
 
 		base.Show();
 	}

@@ -115,11 +115,11 @@ public class PlayerController : StateActorController<PlayerState, PlayerControll
 	
 	public override Dictionary<ResetPriority, VoidReset> PrioritizedResetFunctions()
 	{
-		Dictionary<ResetPriority, VoidReset> dictionary = base.PrioritizedResetFunctions();
+		Dictionary<ResetPriority, VoidReset> resetFunctions = base.PrioritizedResetFunctions();
 		
-		dictionary.Add(ResetPriority.PlayerController, Reset);
+		resetFunctions.Add(ResetPriority.PlayerController, Reset);
 		
-		return dictionary;
+		return resetFunctions;
 	}
 	
 	public virtual void Reset()

@@ -73,17 +73,17 @@ public class PoolFactory : SafeMonoBehaviour
 	{
 		get
 		{
-			string name = ParentName();
-			if(!parentGameObjects.ContainsKey(name))
+			string parentName = ParentName();
+			if(!parentGameObjects.ContainsKey(parentName))
 			{
 				// One parent per ParentName across all factories, created lazily and kept across
 				// scenes.
-				GameObject gameObject = new GameObject();
-				gameObject.name = name;
-				DontDestroyOnLoad(gameObject);
-				parentGameObjects[name] = gameObject;
+				GameObject parentGameObject = new GameObject();
+				parentGameObject.name = parentName;
+				DontDestroyOnLoad(parentGameObject);
+				parentGameObjects[parentName] = parentGameObject;
 			}
-			return parentGameObjects[name];
+			return parentGameObjects[parentName];
 		}
 	}
 

@@ -232,9 +232,9 @@ public class ProjectileController : ActorController {
 #region reset
 
 	public override Dictionary<ResetPriority, VoidReset> PrioritizedResetFunctions() {
-		Dictionary<ResetPriority, VoidReset> result = base.PrioritizedResetFunctions();
-		result.Add(ResetPriority.ProjectileController, Reset);
-		return result;
+		Dictionary<ResetPriority, VoidReset> resetFunctions = base.PrioritizedResetFunctions();
+		resetFunctions.Add(ResetPriority.ProjectileController, Reset);
+		return resetFunctions;
 	}
 
 	/// <summary>

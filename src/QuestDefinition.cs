@@ -75,24 +75,24 @@ public class QuestDefinition
 
 		while (toEval.Count > 0)
 		{
-			QuestDefinition todo = toEval.Pop();
-			if (!todo.RequirementsMet)
+			QuestDefinition questDefinition = toEval.Pop();
+			if (!questDefinition.RequirementsMet)
 			{
 				// Skip Quests that don't meet requirements
 			}
-			else if (todo.InProgress)
+			else if (questDefinition.InProgress)
 			{
 				// Skip Quests that are in progress
 			}
-			else if (todo.Available)
+			else if (questDefinition.Available)
 			{
 				// Quest is not in progress and is eligible, add it to the list and continue to next
-				available.Add(todo);
+				available.Add(questDefinition);
 			}
-			else if (todo.childrenNames != null)
+			else if (questDefinition.childrenNames != null)
 			{
 				// Quest is not in progress or completed, add all eligible children
-				foreach (string childName in todo.childrenNames)
+				foreach (string childName in questDefinition.childrenNames)
 				{
 					if (MetaData.Instance.questDefinitions.ContainsKey(childName))
 					{

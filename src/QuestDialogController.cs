@@ -82,7 +82,7 @@ public class QuestDialogController : DialogController, IScrollDelegate
 
 	public void Refresh()
 	{
-		List<QuestProgress> qp = new List<QuestProgress>();
+		List<QuestProgress> uncollectedProgresses = new List<QuestProgress>();
 		foreach (QuestProgress questProgress in User.Instance.QuestProgresses.Values)
 		{
 			// Platform achievements are never listed or flagged as new.
@@ -92,7 +92,7 @@ public class QuestDialogController : DialogController, IScrollDelegate
 			}
 			if (false == questProgress.Collected)
 			{
-				qp.Add(questProgress);
+				uncollectedProgresses.Add(questProgress);
 			}
 			// Collected progresses are still compared and may be flagged even though they are not
 			// shown.
@@ -103,9 +103,9 @@ public class QuestDialogController : DialogController, IScrollDelegate
 		}
 
 		// Uses QuestProgress.CompareTo: completed first, then by ascending reward amount.
-		qp.Sort();
+		uncollectedProgresses.Sort();
 
-		progresses = qp;
+		progresses = uncollectedProgresses;
 		scrollView.RefreshCells();
 		scrollView.SetPositionToIndex(0);
 	}

@@ -215,9 +215,9 @@ public class QuestProgress : IComparable<QuestProgress>
 		// Manual trigger for quest completion
 		Singleton<GameDispatch>.Instance.OnQuestCompleted(QuestDefinition);
 
-		FinishQuestProgressCommand rsc = new FinishQuestProgressCommand();
-		rsc.questDefinitionName = questDefinitionName;
-		MonoBehaviorSingleton<RequestQueue>.Instance.AddRequest(rsc);
+		FinishQuestProgressCommand finishCommand = new FinishQuestProgressCommand();
+		finishCommand.questDefinitionName = questDefinitionName;
+		MonoBehaviorSingleton<RequestQueue>.Instance.AddRequest(finishCommand);
 
 		// Check if any new quests must be re-generated
 		Session.questController.FillQuests();
@@ -228,10 +228,10 @@ public class QuestProgress : IComparable<QuestProgress>
 		// Once collected, only the finish command reports this quest.
 		if (false == Collected)
 		{
-			SetQuestProgressCommand spqc = new SetQuestProgressCommand();
-			spqc.questDefinitionName = questDefinitionName;
-			spqc.progress = Progress;
-			MonoBehaviorSingleton<RequestQueue>.Instance.AddRequest(spqc);
+			SetQuestProgressCommand setCommand = new SetQuestProgressCommand();
+			setCommand.questDefinitionName = questDefinitionName;
+			setCommand.progress = Progress;
+			MonoBehaviorSingleton<RequestQueue>.Instance.AddRequest(setCommand);
 		}
 		SyncRequested = false;
 	}

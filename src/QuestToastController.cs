@@ -88,8 +88,8 @@ public class QuestToastController : MonoBehaviorSingleton<QuestToastController>
 		{
 			// Only one toast is dequeued per frame. The rest wait until the toaster is no longer
 			// showing.
-			QuestProgress q = questProgresses.Dequeue();
-			toasterController.Show(q.FormattedGoalText);
+			QuestProgress questProgress = questProgresses.Dequeue();
+			toasterController.Show(questProgress.FormattedGoalText);
 			MonoBehaviorSingleton<SoundController>.Instance.PlayAudioClip(Session.Sounds.toastCompletedQuest);
 		}
 	}

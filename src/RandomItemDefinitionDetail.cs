@@ -49,14 +49,14 @@ public class RandomItemDefinitionDetail : System.IComparable<RandomItemDefinitio
             }
             else
             {
-                float praChanceDrop = 1f;
-                for (int i = dropChances.Count, a = 0; a < i; a++)
+                float noDropChance = 1f;
+                for (int count = dropChances.Count, i = 0; i < count; i++)
                 {
-                    var dc = dropChances[a];
-                    praChanceDrop *= (1f - dc);
+                    var dc = dropChances[i];
+                    noDropChance *= (1f - dc);
                 }
 
-                return Mathf.Clamp(1f - praChanceDrop, 0f, 1f);
+                return Mathf.Clamp(1f - noDropChance, 0f, 1f);
             }
         }
     }

@@ -132,13 +132,13 @@ public class RegionDefinition {
     }
     public static int RegionsUnlocked {
         get {
-            int regionsCompleted = 0;
+            int unlockedCount = 0;
             foreach (RegionDefinition regionDefinition in MetaData.Instance.regionDefinitions.Values) {
                 if (regionDefinition.Unlocked) {
-                    regionsCompleted++;
+                    unlockedCount++;
                 }
             }
-            return regionsCompleted;
+            return unlockedCount;
         }
     }
     public static int RegionsWithAttempts {

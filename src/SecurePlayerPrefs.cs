@@ -53,8 +53,8 @@ public static class SecurePlayerPrefs
 
     public static int GetInt(string key, int defaultValue = 0)
     {
-        string s = GetString(key, string.Empty);
-        if (string.IsNullOrEmpty(s))
+        string stored = GetString(key, string.Empty);
+        if (string.IsNullOrEmpty(stored))
         {
             return defaultValue;
         }
@@ -62,7 +62,7 @@ public static class SecurePlayerPrefs
         try
         {
             // A stored value that is not an integer is logged and the default is returned.
-            return int.Parse(s);
+            return int.Parse(stored);
         }
         catch (Exception ex)
         {

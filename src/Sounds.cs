@@ -71,7 +71,7 @@ public class Sounds : MonoBehaviour {
 	/// field is picked up without code changes. Other field types, such as arrays, are ignored.
 	/// </summary>
 	public HashSet<string> SoundStrings() {
-		HashSet<string> result = new HashSet<string>();
+		HashSet<string> soundNames = new HashSet<string>();
 
 		var fields = this.GetType().GetFields();
 		foreach (FieldInfo field in fields) {
@@ -86,7 +86,7 @@ public class Sounds : MonoBehaviour {
 						continue;
 					}
 					// Names go into a set, so two clips with the same name count once.
-					result.Add(audioClip.name);
+					soundNames.Add(audioClip.name);
 				}
 			}
 			if (field.FieldType == typeof(AudioClip)) {
@@ -94,10 +94,10 @@ public class Sounds : MonoBehaviour {
 				if (audioClip == null) {
 					continue;
 				}
-				result.Add(audioClip.name);
+				soundNames.Add(audioClip.name);
 			}
 		}
 
-		return result;
+		return soundNames;
 	}
 }

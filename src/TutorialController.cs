@@ -246,9 +246,9 @@ public class TutorialController : MonoBehaviorSingleton<TutorialController>
 		if (!string.IsNullOrEmpty(step.prefabName))
 		{
 			stepDialog = MonoBehaviorSingleton<GameObjectPool>.Instance.Retrieve(step.prefabName);
-			TextMeshProUGUI text = stepDialog.GetComponentInChildren<TextMeshProUGUI>();
-			if (text != null)
-				text.text = step.text;
+			TextMeshProUGUI stepText = stepDialog.GetComponentInChildren<TextMeshProUGUI>();
+			if (stepText != null)
+				stepText.text = step.text;
 			Button button = stepDialog.GetComponentInChildren<Button>();
 			if (button != null)
 				button.onClick.AddListener(CompleteStep);

@@ -47,14 +47,14 @@ internal class UnibillBiller : Biller
         Unibiller.onPurchaseDeferred += OnDeferred;
         
         // Create the list of product definitions
-        List<Unibill.ProductDefinition> list = new List<Unibill.ProductDefinition> ();
+        List<Unibill.ProductDefinition> unibillProductDefinitions = new List<Unibill.ProductDefinition> ();
         // Every product in MetaData is registered, whatever its availability; filtering happens
         // later in LoadProducts.
         foreach (ProductDefinition def in MetaData.Instance.productDefinitions.Values)
-            list.Add (new Unibill.ProductDefinition (def.id, def.type));
+            unibillProductDefinitions.Add (new Unibill.ProductDefinition (def.id, def.type));
         
         // initialize Unibiller
-        Unibiller.Initialise (list);
+        Unibiller.Initialise (unibillProductDefinitions);
     }
     
     protected override void StartPurchase (string productId, string developerPayload = "")
@@ -165,9 +165,9 @@ internal class UnibillBiller : Biller
     {
         base.InfrequentLateUpdate();
         if (pendingConsumes.Count <= 0) return;
-        PendingConsume item = pendingConsumes.Dequeue();
+        PendingConsume pendingConsume = pendingConsumes.Dequeue();
         
-        Unibiller.finishPurchase(item.productId, item.transactionId);
+        Unibiller.finishPurchase(pendingConsume.productId, pendingConsume.transactionId);
     }
     #endregion
 }

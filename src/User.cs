@@ -810,12 +810,12 @@ public class User
     {
         get
         {
-            foreach (HeroDefinition entry in MetaData.Instance.heroDefinitions.Values)
+            foreach (HeroDefinition heroDefinition in MetaData.Instance.heroDefinitions.Values)
             {
-                if (User.Instance.CanBuildHero(entry.name))
+                if (User.Instance.CanBuildHero(heroDefinition.name))
                 {
 
-                    return entry;
+                    return heroDefinition;
                 }
             }
 
