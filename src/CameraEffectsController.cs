@@ -295,8 +295,7 @@ public class CameraEffectsController : MonoBehaviour
 	{
 		float aspect = mainCamera.aspect;
 		float fov = mainCamera.fieldOfView * Mathf.Deg2Rad;
-		float baseWidth = width;
 		float widthPerUnitDepth = 2 * aspect * Mathf.Tan(fov / 2);
-		return (-baseWidth) / widthPerUnitDepth;
+		return (-width) / widthPerUnitDepth;
 	}
 }

@@ -280,7 +280,7 @@ public class GameController : StateControlledMonoBehavior<GameState, GameControl
 	{
 		// Mathf.Round rounds halves to even: 15 × 1.5 = 22.5 gives 22. The hero and the report
 		// both get the scaled amount.
-		experienceAwarded = (int)Mathf.Round((float)experienceAwarded * gameSettings[GameSetting.ExperienceMultiplier]);
+		experienceAwarded = (int)Mathf.Round(experienceAwarded * gameSettings[GameSetting.ExperienceMultiplier]);
 		User.Instance.CurrentHeroProgress.GainExperience(experienceAwarded);
 		battleReportBuilder.report.experience += experienceAwarded;
 	}
@@ -511,7 +511,7 @@ public class GameController : StateControlledMonoBehavior<GameState, GameControl
 	{
 		// Keeps a fraction of the combo, rounding halves to even: 0.25 × 10 = 2.5 gives 2. A
 		// multiplier of 0 clears it.
-		ComboCount = (int)Mathf.Round(gameSettings[GameSetting.ComboRetentionMultiplier] * (float)ComboCount);
+		ComboCount = (int)Mathf.Round(gameSettings[GameSetting.ComboRetentionMultiplier] * ComboCount);
 	}
 
 	private void OnTimeScaleChange()
@@ -556,7 +556,7 @@ public class GameController : StateControlledMonoBehavior<GameState, GameControl
 		damageToBoss.dontEngage = true;
 		// Copied because removing projectiles and killing enemies can change Obstacles during the
 		// loop.
-		ActorController[] obstacles = Enumerable.ToArray(obstacleMovementController.Obstacles);
+		ActorController[] obstacles = obstacleMovementController.Obstacles.ToArray();
 		for (int i = 0; i < obstacles.Length; i++)
 		{
 			ActorController actorController = obstacles[i];

@@ -92,7 +92,7 @@ public class HeroProgress
             if (nextLevelExperience <= currentLevelExperience || experience >= nextLevelExperience)
                 return 0.0f;
 
-            float percent = (float)(experience - currentLevelExperience) / (float)(nextLevelExperience - currentLevelExperience);
+            float percent = (float)(experience - currentLevelExperience) / (nextLevelExperience - currentLevelExperience);
             return percent;
         }
     }
@@ -696,7 +696,7 @@ public class HeroProgress
 	/// Cooldown as a fraction of the recharge, clamped to 0..1. Cooldown 30 with recharge 120 gives
 	/// 0.25.
 	/// </summary>
-	public float ModuleAbilityCooldownPercent { get { return Mathf.Clamp((float)moduleAbilityCooldown / (float)HeroDefinition.moduleActiveAbilityRecharge, 0.0f, 1.0f); }  }
+	public float ModuleAbilityCooldownPercent { get { return Mathf.Clamp((float)moduleAbilityCooldown / HeroDefinition.moduleActiveAbilityRecharge, 0.0f, 1.0f); }  }
 	#endregion
 
     /// <summary>

@@ -22,7 +22,7 @@ public class JsonParser
 		}catch(Exception e)
 		{
 			Debug.LogError(e);
-			return (T)(object)default(T);
+			return default(T);
 		}
 	}
 	

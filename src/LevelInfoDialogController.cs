@@ -305,8 +305,7 @@ public class LevelInfoDialogController : DialogController
     public void EquipHero()
     {
         MonoBehaviorSingleton<SoundController>.Instance.PlayAudioClip(Session.Sounds.levelInfoUpgrade);
-        var controller = Get<HeroDetailDialogController>();
-        controller.ShowWithHeroDefinition(User.Instance.CurrentHeroDefinition);
+        Get<HeroDetailDialogController>().ShowWithHeroDefinition(User.Instance.CurrentHeroDefinition);
     }
 
     /// <summary>

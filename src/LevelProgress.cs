@@ -49,7 +49,6 @@ public class LevelProgress
 	/// </summary>
 	public bool MasteredAllDifficulties()
 	{
-		bool result = true;
 		foreach ( KeyValuePair<int, GameDifficultyDefinition> kvp in MetaData.Instance.gameDifficultyDefinitions )
 		{
 			if ( ! Mastered( kvp.Key ) )
@@ -57,7 +56,7 @@ public class LevelProgress
 				return false;
 			}
 		}
-		return result;
+		return true;
 	}
 
 	/// <summary>
@@ -65,7 +64,6 @@ public class LevelProgress
 	/// </summary>
 	public bool MasteredAnyDifficulty()
 	{
-		bool result = false;
 		foreach ( KeyValuePair<int, GameDifficultyDefinition> kvp in MetaData.Instance.gameDifficultyDefinitions )
 		{
 			if ( Mastered( kvp.Key ) )
@@ -73,7 +71,7 @@ public class LevelProgress
 				return true;
 			}
 		}
-		return result;
+		return false;
 	}
 
 	public bool Mastered( int gameDifficultyDefinitionId )

@@ -137,7 +137,7 @@ public class PassiveAbilityIgnite : PassiveAbility
 		}
 
         // deal damage to the ignited enemy
-        enemy.ReceiveDamage(new Damage(playerController.Strength * parameters.damageRate), (ActorController) null);
+        enemy.ReceiveDamage(new Damage(playerController.Strength * parameters.damageRate), null);
     }
 
 	/// <summary>

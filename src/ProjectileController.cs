@@ -115,7 +115,7 @@ public class ProjectileController : ActorController {
 			if (!TutorialController.blockActions) {
 				// Travel freezes while the tutorial blocks actions, but hit checks below still
 				// run.
-				CachedPosition += (Vector3.right * (float)Direction) * MoveSpeed * Time.deltaTime;
+				CachedPosition += (Vector3.right * Direction) * MoveSpeed * Time.deltaTime;
 			}
 
 			if (targetingPlayer) {
@@ -170,7 +170,7 @@ public class ProjectileController : ActorController {
 				if (UnityEngine.Random.value > playerController.DeflectProjectileChance) {
 					DealDamage(AttackDamage, playerController);
 				} else {
-					ReceiveDamage(playerController.AttackDamage, (playerController as ActorController));
+					ReceiveDamage(playerController.AttackDamage, playerController);
 				}
 			}
 		}

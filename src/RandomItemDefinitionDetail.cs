@@ -52,8 +52,7 @@ public class RandomItemDefinitionDetail : System.IComparable<RandomItemDefinitio
                 float noDropChance = 1f;
                 for (int count = dropChances.Count, i = 0; i < count; i++)
                 {
-                    var dc = dropChances[i];
-                    noDropChance *= (1f - dc);
+                    noDropChance *= (1f - dropChances[i]);
                 }
 
                 return Mathf.Clamp(1f - noDropChance, 0f, 1f);

@@ -74,8 +74,7 @@ public class RequestQueue : MonoBehaviorSingleton<RequestQueue>
         nextForcedSendTime = Time.realtimeSinceStartup + UnityConstants.requestQueueSendInterval;
         sendRequested = false;
 
-        IEnumerator coroutine = SendRequestsCoroutine();
-        StartCoroutine(coroutine);
+        StartCoroutine(SendRequestsCoroutine());
     }
 
     public IEnumerator SendRequestsCoroutine()

@@ -110,8 +110,6 @@ public class ServerEnvironment
             return Develop();
         }
         
-        ServerEnvironment envCfg = JsonParser.ConvertJsonToObject<ServerEnvironment>(configFile.text);
-
-        return envCfg;
+        return JsonParser.ConvertJsonToObject<ServerEnvironment>(configFile.text);
     }
 }

@@ -54,7 +54,7 @@ public class StoryBoardController : MonoBehaviorSingleton<StoryBoardController>
 		}
 
 		StoryBoardDialogController storyBoardDialogController;
-		storyBoardDialogController = DialogController.Get<StoryBoardDialogController>( storyBoardDefinition.prefab ) as StoryBoardDialogController;
+		storyBoardDialogController = DialogController.Get<StoryBoardDialogController>( storyBoardDefinition.prefab );
 		// If there is no dialog, the chain stops here, Showing stays false and the finish delegate
 		// does not fire.
 		if ( storyBoardDialogController == null )

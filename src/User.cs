@@ -653,8 +653,7 @@ public class User
             }
             // Counts whole days in local time, parsed with the current culture; an unparseable
             // createdTime throws.
-            TimeSpan timeSpan = (System.DateTime.Now - System.DateTime.Parse(createdTime));
-            return timeSpan.Days;
+            return (System.DateTime.Now - System.DateTime.Parse(createdTime)).Days;
         }
     }
 

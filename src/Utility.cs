@@ -85,7 +85,7 @@ static class Utility {
         EventSystem.current.RaycastAll(pointerEventData, raycastResults);
         // NameToLayer returns a layer index, not a bit mask. The comparison on the next line is
         // against the layer number.
-        LayerMask ignoreRaycast = (LayerMask) LayerMask.NameToLayer("Ignore Raycast");
+        LayerMask ignoreRaycast = LayerMask.NameToLayer("Ignore Raycast");
         // Any UI hit that is not on the Ignore Raycast layer counts as blocking. An empty result
         // list means the point is free.
         foreach (RaycastResult result in raycastResults) {
