@@ -6,7 +6,7 @@ public class GameSettingsValueArray : ValueArray
 	/// <summary>
 	/// Seven slots, indexed by casting GameSetting to int.
 	/// </summary>
-	public GameSettingsValueArray() : base(7)
+	public GameSettingsValueArray() : base((int)GameSetting.LastElement)
 	{
 		IndexChange += OnIndexChanged;
 		Setup();

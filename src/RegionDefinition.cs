@@ -77,7 +77,7 @@ public class RegionDefinition {
             if (LevelDefinitions == null) {
                 return 0;
             }
-            return LevelDefinitions.Count * 3;
+            return LevelDefinitions.Count * LevelProgress.MaxStars;
         }
     }
     /// <summary>
