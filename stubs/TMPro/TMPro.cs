@@ -5,8 +5,8 @@ namespace TMPro
 {
 	public abstract class TMP_Text : MaskableGraphic
 	{
-		string value = "";
-		public string text { get { return value; } set { this.value = value ?? ""; } }
+		string currentText = "";
+		public string text { get { return currentText; } set { currentText = value ?? ""; } }
 	}
 
 	public class TextMeshProUGUI : TMP_Text { }
@@ -15,7 +15,7 @@ namespace TMPro
 
 	public class TMP_InputField : Selectable
 	{
-		string value = "";
-		public string text { get { return value; } set { this.value = value ?? ""; } }
+		string currentText = "";
+		public string text { get { return currentText; } set { currentText = value ?? ""; } }
 	}
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 public class HeroTests
 {
-	// The rules the hero and level jobs rest on.
+	// The rules of hero and level progress.
 
 	[Fact]
 	public void LevelProgressKeepsTheBestStarsAndCountsEveryAttempt()
